@@ -1,0 +1,22 @@
+namespace Com.Google.Android.Gms.Games.Stats {
+    public interface PlayerStats {
+        float getAverageSessionLength();
+        float getChurnProbability();
+        int getDaysSinceLastPlayed();
+        int getNumberOfPurchases();
+        int getNumberOfSessions();
+        float getSessionPercentile();
+        float getSpendPercentile();
+        float getSpendProbability();
+        float getHighSpenderProbability();
+        float getTotalSpendNext28Days();
+    }
+
+    public interface Stats {
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
+    }
+
+    public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result {
+        PlayerStats getPlayerStats();
+    }
+}

@@ -1,0 +1,143 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BattleIthaca : MonoBehaviour {
+
+    public GameObject[] enemies;
+    public float fireRate = 2f;
+    public int damage = 50;
+    public int clipsize = 4;
+    public float distance = 100f;
+    AudioSource ShotSound;
+    Transform firePoint;
+    public GameObject BulletTrailPrefab;
+    float timeToFire;
+    public int lvl = 0;
+
+    bool reload; // Сначала нужно будет выждать перезярядку
+
+    int clip; // Количество патронов в обойме
+
+    // Use this for initialization
+    void Start () {
+        firePoint = transform.Find("Gun").Find("FirePoint");
+        ShotSound = GetComponent<AudioSource>();
+        fireRate = 2f-0.1f*(lvl-1);
+        if (fireRate < 0.5f)
+        {
+            fireRate = 0.5f;
+        }
+        clipsize = Mathf.RoundToInt(4 + 0.2f * (lvl - 1));  
+        damage = Mathf.RoundToInt(18 + 0.90000004f * (lvl - 1));
+        reload = false;
+        clip = clipsize;
+        timeToFire = Time.time + 1f;
+    }
+
+    // Update is called once per frame
+   
+    void Update () {
+
+        enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+
+        for(int i=0; i < enemies.Length; i++){
+
+            if (reload != true){ 
+        //если время пришло и обойма не пуста
+        if (Time.time > timeToFire) {
+                    if (clip > 0){
+
+
+        //выстрел
+        timeToFire = Time.time + fireRate;
+                        if (!ShotSound.isPlaying) {
+                            ShotSound.Play();
+                        }
+                        GameObject BulletTrail = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail1 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail1.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail2 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail2.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail3 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail3.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail4 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail4.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail5 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail5.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail6 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail6.GetComponent<MoveTrail>().damage = damage;
+                        GameObject BulletTrail7 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        BulletTrail7.GetComponent<MoveTrail>().damage = damage;
+                        this.gameObject.GetComponent<Animation>()["IthacaShooting"].enabled = true;
+                        this.gameObject.GetComponent<Animation>().Play("IthacaShooting");
+
+
+
+                        if (clip != 1) {
+                            //количество патронов в обойме -1
+                            clip -= 1;
+                        }
+                        else {
+                    //количество патронов в обойме -1
+                    clip -= 1;
+                    //перезарядка
+                    reload = true;
+                    StartCoroutine(Wait());
+                            }
+                    }
+                    else {
+                    StartCoroutine(Wait());
+                        
+            }
+        }
+        break;
+        }
+
+        // конец перезарядки - возможность стрелять снова
+        else if (reload == true && !ShotSound.isPlaying){
+                   
+                    ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaShooting");
+                    reload = false; 
+            
+    }
+        }
+}
+
+        void ReloadGun() {
+    ShotSound.Stop();
+    //если у игрока достаточно патрон
+    if (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) >= clipsize* 4) {
+        //забираем у игрока новые патроны
+        GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - clipsize*4).ToString();
+        //перезарядка
+        clip = clipsize;
+                ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaReload");
+                this.gameObject.GetComponent<Animation>()["IthacaReload"].enabled = true;
+                this.gameObject.GetComponent<Animation>().Play("IthacaReload");
+                ShotSound.Play();
+
+    }
+    //если у игрока не достаточно патрон, но все же осталось для перезарядки
+    else if (Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4) > 0) {
+        //забираем у игрока новые патроны
+        clip = int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text);
+        GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text))).ToString();
+        //перезарядка
+                ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaReload");
+                this.gameObject.GetComponent<Animation>()["IthacaReload"].enabled = true;
+                this.gameObject.GetComponent<Animation>().Play("IthacaReload");
+                ShotSound.Play();
+    }
+    else {
+        reload = false;
+    }
+}
+
+IEnumerator Wait() {
+    yield return new WaitForSeconds(0.5f);
+    ReloadGun();
+}
+}

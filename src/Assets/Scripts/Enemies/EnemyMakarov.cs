@@ -1,0 +1,111 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class EnemyMakarov : MonoBehaviour
+{
+    public GameObject[] enemies;
+    [SerializeField] private AudioSource ShotSound;
+    [SerializeField] private Transform firePoint;
+    [SerializeField] public GameObject BulletTrailPrefab;
+    public float fireRate = 1f; //частота стрельбы
+    private float timeToFire; //период времени для перезарядки
+    public int damage = 50;
+    public int clipsize = 8; //кол-во в обойме
+    public int lvl;
+    public float distance = 100;
+
+    private bool reload;
+    private int clip;
+    // Use this for initialization
+    void Start()
+    {
+        firePoint = transform.Find("Gun").Find("FirePoint");
+        ShotSound = GetComponent<AudioSource>();
+        fireRate = 1f - 0.05f * (lvl - 1);
+        if (fireRate < 0.5f)
+        {
+            fireRate = 0.5f;
+        }
+        clipsize = Mathf.RoundToInt(8f + 0.4f * (lvl - 1));
+        damage = Mathf.RoundToInt(28f + 1.4f * (lvl - 1));
+        reload = false;
+        clip = clipsize;
+        timeToFire = Time.time + 1f;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        enemies = GameObject.FindGameObjectsWithTag("Surv");
+        foreach (GameObject enemy in enemies)
+        {
+            if (reload == false)
+            {
+                if (Time.time > timeToFire)
+                {
+                    if (clip > 0)
+                    {
+                        timeToFire = Time.time + fireRate;
+                        if (ShotSound.isPlaying == false)
+                        {
+                            ShotSound.Play();
+                        }
+                        GameObject BulletTrails = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(-2.01f, 2.01f)));
+                        BulletTrails.GetComponent<EnemyMoveTrail>().damage = damage;
+
+                        gameObject.GetComponent<Animation>()["EMakarovShooting"].enabled = true;
+                        gameObject.GetComponent<Animation>().Play("EMakarovShooting");
+                        if (clip != 1)
+                        {
+                            clip = clip - 1;
+                        }
+                        else
+                        {
+                            clip = clip - 1;
+                            reload = true;
+                            ReloadGun();
+                        }
+                    }
+                    else
+                    {
+                        ReloadGun();
+                    }
+                }
+                break;
+            }
+            else if ((reload == true) & (ShotSound.isPlaying == false))
+            {
+                ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MakarovShooting");
+                reload = false;
+            }
+        }
+    }
+    private void ReloadGun()
+    {
+        ShotSound.Stop();
+        if (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) >= clipsize)
+        {
+
+            GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) - clipsize).ToString();
+            clip = clipsize;
+            ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MakarovReload");
+            gameObject.GetComponent<Animation>()["EMakarovReload"].enabled = true;
+            gameObject.GetComponent<Animation>().Play("EMakarovReload");
+            ShotSound.Play();
+
+        }
+        else if (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) > 0)
+        {
+            clip = int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text);
+            GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)).ToString();
+            ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MakarovReload");
+            gameObject.GetComponent<Animation>()["EMakarovReload"].enabled = true;
+            gameObject.GetComponent<Animation>().Play("EMakarovReload");
+            ShotSound.Play();
+        }
+        else
+        {
+            reload = false;
+        }
+    }
+}

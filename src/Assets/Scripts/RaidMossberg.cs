@@ -1,0 +1,142 @@
+using System.Collections;
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class RaidMossberg : MonoBehaviour {
+	public GameObject[] enemies;
+
+	private AudioSource ShotSound;
+	private Transform firePoint;
+	public GameObject BulletTrailPrefab;
+	private float timeToFire;
+	public float fireRate = 2f;
+	public int damage = 50;
+	public int lvl;
+	public int clipsize = 9;
+	public float distance = 100f;
+	public Light pointlight;
+	public Light spotlight;
+	private bool reload;
+	private int clip;
+
+	void Start () {
+		pointlight.enabled = false;
+		spotlight.enabled = false;
+		firePoint = transform.Find ("Gun").Find ("FirePoint");
+		ShotSound = GetComponent<AudioSource> ();
+		distance = Mathf.Round(30 + 1.5f * (lvl - 1));
+		fireRate = 2 - 0.1f * (lvl - 1);
+		if (fireRate < 0.5f) {
+			fireRate = 0.5f;
+		}
+		clipsize = Mathf.RoundToInt(9 + 0.45f * (lvl - 1));
+		damage = Mathf.RoundToInt(42 + 2.1f * (lvl - 1));
+		reload = false;
+		clip = clipsize;
+	}
+
+	void Update () {
+		enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+		for (int a = 0; a < enemies.Length; a++) {
+			if (firePoint.position.x - enemies [a].transform.position.x <= distance & reload == false) {
+				if ((Time.time) > timeToFire) {
+					if (clip > 0) {
+						timeToFire = Time.time + fireRate;
+						if (!ShotSound.isPlaying) {
+							ShotSound.Play ();
+						}
+						GameObject TrailObject1 = (GameObject)Instantiate (BulletTrailPrefab,
+							firePoint.position, 
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject1.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject2 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject2.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject3 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject3.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject4 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject4.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject5 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject5.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject6 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject6.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject7 = (GameObject)Instantiate (BulletTrailPrefab,
+							firePoint.position, 
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject7.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject8 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject8.GetComponent<MoveTrail> ().damage = damage;
+						GameObject TrailObject9 = (GameObject)Instantiate (BulletTrailPrefab, 
+							firePoint.position,
+							Quaternion.Euler (0, 0, UnityEngine.Random.Range(-5.01f, 5.01f)));
+						TrailObject9.GetComponent<MoveTrail> ().damage = damage;
+						gameObject.GetComponent<Animation> ()["MossbergShooting"].enabled = true;
+						gameObject.GetComponent<Animation> ().Play("MossbergShooting");
+						StartCoroutine (GunLight ());
+						if (clip != 1) {
+							clip = clip - 1;
+						} else {
+							clip = clip - 1;
+							reload = true;
+							StartCoroutine (Wait ());
+						}
+					} else {
+						StartCoroutine(Wait());
+					}
+				}
+				break;
+			} else if (reload == true && !ShotSound.isPlaying) {
+				ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergShooting");
+				reload = false;
+			}
+		}
+	}
+
+	void ReloadGun(){
+		ShotSound.Stop ();
+		if (int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) >= clipsize * 4) {
+			GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text = (int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) - (clipsize * 4)).ToString();
+			clip = clipsize;
+			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergReload");
+			gameObject.GetComponent<Animation> ()["MossbergReload"].enabled = true;
+			gameObject.GetComponent<Animation> ().Play("MossbergReload");
+			ShotSound.Play();
+		} else if (int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) > 0) {
+			clip = Mathf.RoundToInt(int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) / 4);
+			GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text = (int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) - int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text)).ToString();
+			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergReload");
+			gameObject.GetComponent<Animation> ()["MossbergReload"].enabled = true;
+			gameObject.GetComponent<Animation> ().Play("MossbergReload");
+			ShotSound.Play();
+		} else {
+			reload = false;
+		}
+	}
+
+	IEnumerator Wait(){
+		yield return new WaitForSeconds (0.5f);
+		ReloadGun ();
+	}
+
+	IEnumerator GunLight(){
+		pointlight.enabled = true;
+		spotlight.enabled = true;
+		yield return new WaitForSeconds (0.02f);
+		pointlight.enabled = false;
+		spotlight.enabled = false;
+	}
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DE : MonoBehaviour
+{
+    public GameObject[] enemies;
+    AudioSource ShotSound;
+    Transform firePoint;
+    public GameObject BulletTrailPrefab;
+    public float fireRate = 1f;
+    public int damage = 50;
+    public int clipsize = 7;
+    float timeToFire;
+    public int lvl;
+    bool reload;
+    int clip;
+    public float distance = 100;
+
+    // Use this for initialization
+    void Start()
+    {
+        firePoint = transform.Find("Gun").Find("FirePoint");
+        ShotSound = GetComponent<AudioSource>(); 
+
+        distance = Mathf.Round(39 + (1.95f * (lvl-1)));
+        fireRate = 1f - (0.05f * (lvl - 1));
+        if(fireRate < 0.5f)
+        {
+            fireRate = 0.5f;
+        }
+        clipsize = Mathf.RoundToInt(7 + (0.35f * (lvl - 1)));
+        damage = Mathf.RoundToInt(54 + (2.7f * (lvl - 1)));
+
+        reload = false;
+        clip = clipsize;
+    }
+
+    void Update()
+    {
+        enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        for (int i = 0; i < enemies.Length; i++)
+        {
+            if (firePoint.position.x - enemies[i].transform.position.x <= distance && !reload)
+            {
+                if (Time.time > timeToFire)
+                {
+                    if (clip > 0)
+                    {
+                        timeToFire = Time.time + fireRate;
+                        if (!ShotSound.isPlaying)
+                        {
+                            ShotSound.Play();
+                        }
+                        GameObject bullet = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
+                        bullet.GetComponent<MoveTrail>().damage = damage;
+                        gameObject.GetComponent<Animation>()["DEShooting"].enabled = true;
+                        gameObject.GetComponent<Animation>().Play("DEShooting");
+                        if (clip == 1)
+                        {
+                            clip--;
+                            reload = true;
+                            ReloadGun();
+                        }
+                        else
+                        {
+                            clip--;
+                        }
+                    }
+                    else
+                    {
+                        ReloadGun();
+                    }
+                }
+                break;
+            }
+            else
+            {
+                if (reload && !ShotSound.isPlaying)
+                {
+                    ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DEShooting");
+                    reload = false;
+                }
+            }
+        }
+    }
+
+    private void ReloadGun()
+    {
+        ShotSound.Stop();
+        if (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) >= clipsize)
+        {
+            GameObject.Find("BulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) - clipsize).ToString();
+            clip = clipsize;
+            ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DEReload");
+            gameObject.GetComponent<Animation>()["DEReload"].enabled = true;
+            gameObject.GetComponent<Animation>().Play("DEReload");
+            ShotSound.Play();
+        }
+        else
+        {
+            if (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) > 0)
+            {
+                clip = int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text);
+                GameObject.Find("BulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text)).ToString();
+                ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DEReload");
+                gameObject.GetComponent<Animation>()["DEReload"].enabled = true;
+                gameObject.GetComponent<Animation>().Play("DEReload");
+                ShotSound.Play();
+            }
+            else
+            {
+                reload = false;
+            }
+        }
+    }
+}
