@@ -1,0 +1,39 @@
+// Each test starts a fresh world: its own save folder, the start's scene list, time at zero.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string folder = Path.Combine(Path.GetTempPath(), "zf-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    protected readonly Player player;
+
+    protected GameTest()
+    {
+        Application.persistentDataPath = folder;
+        Application.systemLanguage = SystemLanguage.English;
+        Console.SetOut(output);
+        Engine.Reset();
+        Scenes.Register();
+        UnityEngine.Random.InitState(7);
+        player = new Player(output);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Engine.Reset();
+        Directory.Delete(folder, true);
+    }
+
+    protected void Open(int scene) { Engine.Open(scene); }
+    protected T Find<T>(int nth = 1) where T : Component { return (T)Player.Find(typeof(T).Name + "#" + nth); }
+    protected void Do(params string[] lines) { foreach (var l in lines) player.Do(l); }
+    protected SQL Save { get { return Find<SQL>(); } }
+    protected string Value(string table, string name) { return Save.Query("SELECT Value FROM " + table + " WHERE Name='" + name + "'", 1)[0]; }
+}
