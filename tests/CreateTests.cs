@@ -36,10 +36,10 @@ public class CreateTests : GameTest
         Assert.Equal("CharCreate", Engine.SceneName);
         Do("call CharCreate.WarningOK", "set CharCreate.namefield O'Neil", "call CharCreate.StartGame");
         Assert.Equal("Loading", Engine.SceneName);
-        var hero = new SQL().Query("SELECT Name, Gun, Lvl FROM Player", 3);
+        var hero = Save.Query("SELECT Name, Gun, Lvl FROM Player", 3);
         Assert.Equal("O'Neil", hero[0]);
         Assert.Contains(hero[1], new[] { "Dragunov", "M21", "Remington" });
-        Assert.Equal(new[] { hero[1], "1" }, new SQL().Query("SELECT Gun, Lvl FROM Guns WHERE Owner='Player'", 2));
+        Assert.Equal(new[] { hero[1], "1" }, Save.Query("SELECT Gun, Lvl FROM Guns WHERE Owner='Player'", 2));
     }
 
     [Fact]
@@ -56,6 +56,7 @@ public class CreateTests : GameTest
     [Fact]
     public void C5_LabelsInTheSavedLanguage()
     {
+        Open(0);
         Open(1);
         Assert.Equal("Name:", Find<Translate2>().nametext.text);
         Save.UpdateDB("Settings", "Lang", "RU");
@@ -83,7 +84,7 @@ public class CreateTests : GameTest
     [Fact]
     public void SaveIsMadeOnFirstUseAndPadsItsAnswers()
     {
-        var sql = new SQL();
+        var sql = Save;
         Assert.False(File.Exists(Path.Combine(folder, "zombieforest.db")));
         Assert.True(sql.CheckID());
         Assert.Equal(new[] { "Block", "Wood", "600", null }, sql.Query("SELECT * FROM Defend WHERE Name='Block'", 4));
@@ -97,7 +98,7 @@ public class CreateTests : GameTest
     [Fact]
     public void LanguageRowsHoldEveryTextTheCodeReads()
     {
-        var sql = new SQL();
+        var sql = Save;
         foreach (var lang in new[] { "EN", "RU" })
         {
             var row = sql.Query("SELECT * FROM Language WHERE Lang='" + lang + "'", 131);

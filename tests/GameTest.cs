@@ -28,12 +28,12 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(console);
         Engine.Reset();
-        Directory.Delete(folder, true);
+        if (Directory.Exists(folder)) Directory.Delete(folder, true);
     }
 
     protected void Open(int scene) { Engine.Open(scene); }
     protected T Find<T>(int nth = 1) where T : Component { return (T)Player.Find(typeof(T).Name + "#" + nth); }
     protected void Do(params string[] lines) { foreach (var l in lines) player.Do(l); }
-    protected SQL Save { get { return Find<SQL>(); } }
+    protected SQL Save { get { return new SQL(); } }
     protected string Value(string table, string name) { return Save.Query("SELECT Value FROM " + table + " WHERE Name='" + name + "'", 1)[0]; }
 }
