@@ -118,7 +118,7 @@ public class BattleWinchester : MonoBehaviour
 		}
 		else if (Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4) > 0)
 		{
-			clip = int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text);
+			clip = Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4);
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)).ToString();
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterReload");
 			base.gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;

@@ -123,7 +123,7 @@ public class BattleIthaca : MonoBehaviour {
     //если у игрока не достаточно патрон, но все же осталось для перезарядки
     else if (Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4) > 0) {
         //забираем у игрока новые патроны
-        clip = int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text);
+        clip = Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4);
         GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text))).ToString();
         //перезарядка
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaReload");

@@ -1064,8 +1064,8 @@ public class NewRaid : MonoBehaviour
 				SpawnPoint.z = Random.Range(2.6f, 2.74f);
 				break;
 			}
-			Object.Instantiate(zombie, SpawnPoint, Quaternion.identity);
 			zombie.GetComponent<RaidMove>().zhealth = zhealth;
+			Object.Instantiate(zombie, SpawnPoint, Quaternion.identity);
 		}
 	}
 

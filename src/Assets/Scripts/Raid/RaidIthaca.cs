@@ -136,7 +136,7 @@ public class RaidIthaca : MonoBehaviour {
         }
         else if (Mathf.RoundToInt(int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) / 4)>0)
         {
-            clip = int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text);
+            clip = Mathf.RoundToInt(int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) / 4);
             GameObject.Find("RaidBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text)).ToString();
 
             ShotSound.clip = (AudioClip)Resources.Load("GunSounds/IthacaReload");

@@ -104,7 +104,7 @@ public class Winchester : MonoBehaviour {
         }
         else if (Mathf.RoundToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4) > 0)
         {
-            clip = int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text);
+            clip = Mathf.RoundToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4);
             GameObject.Find("BulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text)).ToString();
             ShotSound.clip = Resources.Load("GunSounds/WinchesterReload") as AudioClip;
             gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;

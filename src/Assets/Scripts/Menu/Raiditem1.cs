@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Raiditem1 : MonoBehaviour {
+	public Text gunname;
+	public Text gunlvl;
+	public Text gunowner;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Raiditem2 : MonoBehaviour {
+	public Text gunname;
+	public Text gunlvl;
+	public Text gunowner;
+	public Toggle survcheck;
+}
