@@ -11,18 +11,13 @@ public static class Scenes
         Engine.ClearScenes();
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("CharCreate", CharCreate);
-        Engine.AddScene("Scene1", NotYet);
+        Engine.AddScene("Scene1", Home.Scene1);
         Engine.AddScene("Loading", Loading<LoadingScript>);
         Engine.AddScene("LoadingRaid", Loading<LoadingRaid>);
-        Engine.AddScene("Raid", NotYet);
+        Engine.AddScene("Raid", Raid.Scene);
         Engine.AddScene("LoadingMain", Loading<LoadingMain>);
         Engine.AddScene("LoadingBattle", Loading<LoadingBattle>);
-        Engine.AddScene("Battle", NotYet);
-    }
-
-    static void NotYet()
-    {
-        Console.WriteLine("Scene " + Engine.SceneIndex + " " + Engine.SceneName + " isn't built yet.");
+        Engine.AddScene("Battle", Battle.Scene);
     }
 
     // 0: the main menu.
