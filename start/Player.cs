@@ -60,10 +60,19 @@ public class Player
         var args = words.Skip(1).ToArray();
         var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
         if (m == null) throw new ArgumentException(c.GetType().Name + " has no public " + name + " taking " + args.Length + " values");
-        var values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        var values = m.GetParameters().Select((p, i) => Argument(args[i], p.ParameterType)).ToArray();
         try { m.Invoke(c, values); }
         catch (TargetInvocationException e) { throw e.InnerException; }
         Engine.Frame();
+    }
+
+    // A value as the method takes it; an object (such as the button tapped) by its name.
+    static object Argument(string value, Type type)
+    {
+        if (type != typeof(GameObject)) return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        var g = GameObject.Find(value);
+        if (g == null) throw new ArgumentException("no active object " + value);
+        return g;
     }
 
     // Typing into an InputField, flipping a Toggle, moving a Slider or Dropdown that the component's field names.
