@@ -1,4 +1,4 @@
-// The player's hands and eyes: the start's commands (call, set, key, press, release, wait, show).
+// The player's hands and eyes: the start's commands (call, set, click, key, press, release, wait, show).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,12 +26,13 @@ public class Player
         {
             case "call": Call(rest); break;
             case "set": Set(rest); break;
+            case "click": Click(rest); break;
             case "key": Engine.PressKey(rest); Engine.Frame(); break;
             case "press": Pointer(rest, true); break;
             case "release": Pointer(rest, false); break;
             case "wait": Engine.Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
             case "show": output.Write(rest.Length == 0 ? ShowScene() : ShowComponent(rest)); break;
-            default: throw new ArgumentException("unknown command '" + words[0] + "' (call, set, key, press, release, wait, show)");
+            default: throw new ArgumentException("unknown command '" + words[0] + "' (call, set, click, key, press, release, wait, show)");
         }
     }
 
@@ -73,6 +74,16 @@ public class Player
         var g = GameObject.Find(value);
         if (g == null) throw new ArgumentException("no active object " + value);
         return g;
+    }
+
+    // A tap on the button of that name whose listeners the scripts added: they run if the button is on.
+    void Click(string name)
+    {
+        var g = GameObject.Find(name);
+        var b = g == null ? null : g.GetComponent<Button>();
+        if (b == null) throw new ArgumentException("no active button " + name);
+        if (b.enabled && b.interactable) b.onClick.Invoke();
+        Engine.Frame();
     }
 
     // Typing into an InputField, flipping a Toggle, moving a Slider or Dropdown that the component's field names.
