@@ -145,7 +145,7 @@ public class BattleTests : GameTest
     [Fact]
     public void B5_TheFightSpendsBulletsAndMedkitsAndTheFallenLeaveTheSaveOrBecomeLoot()
     {
-        Raid(27, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
+        Raid(45, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         int enemies = Tagged("Enemy").Length, ebullets = int.Parse(Battle.enemybulletstext.text);
         bool mySpent = false, theySpent = false, revived = false;
         Do("call BattleScript.StartFight");
@@ -157,7 +157,7 @@ public class BattleTests : GameTest
             theySpent |= int.Parse(Battle.enemybulletstext.text) < ebullets;
             revived |= Battle.mymedstext.text != "30";
         }
-        Assert.True(mySpent && theySpent && revived);
+        Assert.Equal((true, true, true), (mySpent, theySpent, revived));
         var fallen = Assert.Single(Battle.deadsurvs);
         var body = Tagged("SurvDead").Single(g => g.GetComponent<BattleSurvScript>() != null);
         Assert.Equal("SurvDead", body.GetComponent<Animation>().playing);
@@ -173,7 +173,7 @@ public class BattleTests : GameTest
     [Fact]
     public void B6_WinTakesTheEnemysBulletsMedsAndGuns()
     {
-        Raid(17, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
+        Raid(1, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         Fight();
         var found = Battle.foundguns.Select((g, i) => g + " lvl " + Battle.foundgunlvls[i]).ToList();
         Assert.Equal("Guns:: " + string.Join(", ", found), Battle.fguns.text);
@@ -189,7 +189,7 @@ public class BattleTests : GameTest
     [Fact]
     public void B6_LoseLosesThePartysGunsBulletsAndMeds()
     {
-        Raid(6, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
+        Raid(3, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         Fight();
         Assert.Equal("Guns: AK47 lvl 3, Dragunov lvl 2", Battle.lguns.text);
         Assert.Equal(new[] { "200", "30", "0", "0" }, new[] { Battle.lbullets.text, Battle.lmeds.text, Pref("bullets"), Pref("meds") });
