@@ -291,6 +291,7 @@ public class HomeTests : GameTest
         Assert.True(Over.GetComponent<Canvas>().enabled);
         Assert.Equal(Lang[reason], Over.info.text);
         Assert.Equal("4", Save.Query("SELECT Killed FROM Records", 1)[0]);
+        Assert.Equal(new[] { "0", "0", "10" }, new[] { Value("Progress", "Prenight"), Save.Query("SELECT COUNT(*) FROM People", 1)[0], Save.Request("Resources", starved) });
     }
 
     [Fact]

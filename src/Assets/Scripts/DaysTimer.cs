@@ -148,6 +148,8 @@ public class DaysTimer : MonoBehaviour {
 						foodcount.text = (int.Parse (foodcount.text) - 1).ToString ();
 					} else if (int.Parse (foodcount.text) == 0 & peoplecount == 1){
 						gameover.EndGame ("Food");
+						run = true;
+						return;
 					} else {
 						foodcount.text = (int.Parse (foodcount.text) - 2).ToString ();
 					}
@@ -167,6 +169,8 @@ public class DaysTimer : MonoBehaviour {
 						watercount.text = (int.Parse (watercount.text) - 1).ToString ();
 					} else if (int.Parse (watercount.text) == 0 & peoplecount == 1){
 						gameover.EndGame ("Water");
+						run = true;
+						return;
 					} else {
 						watercount.text = (int.Parse (watercount.text) - 2).ToString ();
 					}
