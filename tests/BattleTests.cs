@@ -1,7 +1,6 @@
 // Scene 8, the battle on the way home: jobs B1 to B7, and the exchange, fight and result rules they rest on.
 using System;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -9,8 +8,6 @@ public class BattleTests : GameTest
 {
     BattleScript Battle { get { return Find<BattleScript>(); } }
 
-    static string B64(object v) { return Convert.ToBase64String(Encoding.UTF8.GetBytes(v.ToString())); }
-    static string Pref(string key) { return Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString(key))); }
     static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
     string Count(string sql) { return Save.Query("SELECT COUNT(*) FROM " + sql, 1)[0]; }
 
@@ -25,8 +22,8 @@ public class BattleTests : GameTest
             sql.NonQuery("INSERT INTO Raidpeople (Name,Gun,Lvl,Skin) VALUES ('" + w[0] + "','" + w[1] + "','" + w[2] + "','7')");
             sql.NonQuery("INSERT INTO Raidguns (Gun,Lvl,Owner) VALUES ('" + w[1] + "','" + w[2] + "','" + w[0] + "')");
         }
-        PlayerPrefs.SetString("bullets", B64(bullets));
-        PlayerPrefs.SetString("meds", B64(meds));
+        SetPref("bullets", bullets);
+        SetPref("meds", meds);
         UnityEngine.Random.InitState(seed);
         Open(8);
     }

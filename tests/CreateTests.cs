@@ -71,7 +71,7 @@ public class CreateTests : GameTest
     [InlineData(7, "Battle")]
     public void L1_LoadingCountsToAHundredThenOpensItsTarget(int scene, string target)
     {
-        foreach (var k in new[] { "bullets", "meds", "raidtime", "day", "beds" }) PlayerPrefs.SetString(k, "MQ==");
+        foreach (var k in new[] { "bullets", "meds", "raidtime", "day", "beds" }) SetPref(k, 1);
         Open(scene);
         var percents = GameObject.Find("percents").GetComponent<UnityEngine.UI.Text>();
         Do("wait 0.2");

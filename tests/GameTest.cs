@@ -35,5 +35,8 @@ public abstract class GameTest : IDisposable
     protected T Find<T>(int nth = 1) where T : Component { return (T)Player.Find(typeof(T).Name + "#" + nth); }
     protected void Do(params string[] lines) { foreach (var l in lines) player.Do(l); }
     protected SQL Save { get { return new SQL(); } }
+    // PlayerPrefs as the game keeps them between scenes: base64 text.
+    protected static void SetPref(string key, object value) { PlayerPrefs.SetString(key, Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(value.ToString()))); }
+    protected static string Pref(string key) { return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString(key))); }
     protected string Value(string table, string name) { return Save.Query("SELECT Value FROM " + table + " WHERE Name='" + name + "'", 1)[0]; }
 }

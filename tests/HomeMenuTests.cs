@@ -2,7 +2,6 @@
 // upgrades (H19, H20), the raid planner (H21), the rewarded video (H23), pause, menu and quit (H25-H27).
 using System;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -34,7 +33,6 @@ public class HomeMenuTests : GameTest
     string[] Resources(string columns) { return Save.Query("SELECT " + columns + " FROM Resources", columns.Split(',').Length); }
     int[] OpenBuildButtons() { return Enumerable.Range(1, 12).Where(i => ((Button)typeof(InGameUI).GetField("build" + i + "b").GetValue(UI)).enabled).ToArray(); }
     T[] Tiles<T>(string tag) { return GameObject.FindGameObjectsWithTag(tag).Select(g => g.GetComponent<T>()).ToArray(); }
-    static string Pref(string key) { return Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString(key))); }
 
     [Fact]
     public void H9_BuildMenuCountsWhatStandsAndOpensWhatIsAffordableWithAFreePerson()

@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -113,8 +112,8 @@ public class HomeTests : GameTest
         Saved("Dragunov", 2, true, "Ann:AK47");
         Save.NonQuery("INSERT INTO Raidpeople VALUES ('Bob','MP5','2','9')");
         Save.NonQuery("INSERT INTO Raidguns VALUES ('MP5','2','Bob'),('Ithaca','1','0')");
-        PlayerPrefs.SetString("bullets", Convert.ToBase64String(Encoding.UTF8.GetBytes("35")));
-        PlayerPrefs.SetString("meds", Convert.ToBase64String(Encoding.UTF8.GetBytes("4")));
+        SetPref("bullets", "35");
+        SetPref("meds", "4");
         Open(2);
         Do("wait 2");
         Assert.Equal(new[] { "Ann", "Bob", null }, Save.MassQuery("SELECT Name FROM People ORDER BY Name", 3));
@@ -133,8 +132,8 @@ public class HomeTests : GameTest
         Saved("Dragunov", 2, true, "Ann:AK47");
         Save.NonQuery("INSERT INTO Raidpeople VALUES ('Ann','AK47','1','7')");
         Save.NonQuery("INSERT INTO Raidguns VALUES ('AK47','1','Ann')");
-        PlayerPrefs.SetString("bullets", Convert.ToBase64String(Encoding.UTF8.GetBytes("35")));
-        PlayerPrefs.SetString("meds", Convert.ToBase64String(Encoding.UTF8.GetBytes("4")));
+        SetPref("bullets", "35");
+        SetPref("meds", "4");
         Open(2);
         Do("wait 1");
         Assert.Equal(new[] { "Ann", null }, Save.MassQuery("SELECT Name FROM People", 2));

@@ -1,7 +1,6 @@
 // Scene 5, the raid: jobs R1 to R5, then the rules they rest on (running away, a fallen party, no beds).
 using System;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,8 +9,6 @@ public class RaidTests : GameTest
 {
     NewRaid Raid { get { return Find<NewRaid>(); } }
 
-    static string B64(object v) { return Convert.ToBase64String(Encoding.UTF8.GetBytes(v.ToString())); }
-    static string Un64(string v) { return Encoding.UTF8.GetString(Convert.FromBase64String(v)); }
 
     // The save as RaidMenu.RaidStart leaves it ("Name:Gun:Lvl ..." in Raidpeople/Raidguns, what the party took in
     // PlayerPrefs), then scene 5 as the loading scene opens it.
@@ -23,11 +20,11 @@ public class RaidTests : GameTest
             Save.NonQuery("INSERT INTO Raidpeople VALUES ('" + w[0] + "','" + w[1] + "','" + w[2] + "','7')");
             Save.NonQuery("INSERT INTO Raidguns VALUES ('" + w[1] + "','" + w[2] + "','" + w[0] + "')");
         }
-        PlayerPrefs.SetString("bullets", B64(bullets));
-        PlayerPrefs.SetString("meds", B64(meds));
-        PlayerPrefs.SetString("raidtime", B64(hours));
-        PlayerPrefs.SetString("day", B64(day));
-        PlayerPrefs.SetString("beds", B64(beds));
+        SetPref("bullets", bullets);
+        SetPref("meds", meds);
+        SetPref("raidtime", hours);
+        SetPref("day", day);
+        SetPref("beds", beds);
         Open(5);
     }
 
@@ -148,7 +145,7 @@ public class RaidTests : GameTest
         Do("call NewRaid.GoHome");
         Assert.Contains(Engine.SceneIndex, new[] { 3, 7 });
         Assert.Equal(new[] { (10 + food).ToString(), (10 + wood).ToString(), (10 + metal).ToString() }, Save.Query("SELECT Food, Wood, Metal FROM Resources", 3));
-        Assert.Equal((bullets, meds), (Un64(PlayerPrefs.GetString("bullets")), Un64(PlayerPrefs.GetString("meds"))));
+        Assert.Equal((bullets, meds), (Pref("bullets"), Pref("meds")));
 
         var seen = new System.Collections.Generic.HashSet<string> { Engine.SceneIndex + " " + Engine.SceneName };
         for (int i = 0; i < 20 && seen.Count < 2; i++)
@@ -187,7 +184,7 @@ public class RaidTests : GameTest
         Assert.Equal(Raid.killed.ToString(), Value("Progress", "Killed"));
         Do("call NewRaid.GoHome");
         Assert.Equal(new[] { "200", "10" }, Save.Query("SELECT Bullets, Wood FROM Resources", 2));
-        Assert.Equal("10", Un64(PlayerPrefs.GetString("bullets")));
+        Assert.Equal("10", Pref("bullets"));
     }
 
     [Fact]
