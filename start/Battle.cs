@@ -6,8 +6,6 @@ using static Build;
 
 public static class Battle
 {
-    static readonly string[] Guns = { "Makarov", "Glock", "Ingram", "DE", "AK47", "M16", "MP5", "Dragunov", "Remington", "M21", "Ithaca", "Winchester", "Mossberg" };
-    static readonly string[] Parts = { "Head", "Arm-1", "Arm-2", "Body", "Leg-1", "Leg-2" };
 
     public static void Scene()
     {
@@ -94,7 +92,7 @@ public static class Battle
             f.GetComponent<BoxCollider2D>().size = new Vector2(24, 64);
             f.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("GunSounds/" + gun + "Shooting");
             float[] x = { 0, -5, 5, 0, -3, 3 }, y = { 22, 6, 6, 4, -16, -16 };
-            for (int i = 0; i < Parts.Length; i++) Obj(Parts[i], new Vector3(x[i] * facing, y[i], 0), f.transform, typeof(SpriteRenderer));
+            for (int i = 0; i < BodyParts.Length; i++) Obj(BodyParts[i], new Vector3(x[i] * facing, y[i], 0), f.transform, typeof(SpriteRenderer));
             var g = Obj("Gun", new Vector3(10 * facing, 6, 0), f.transform, typeof(SpriteRenderer));
             Obj("FirePoint", new Vector3(12 * facing, 0, 0), g.transform);
             Field(f.GetComponent(script), "BulletTrailPrefab").SetValue(f.GetComponent(script), bullet);

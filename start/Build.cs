@@ -8,6 +8,10 @@ using UnityEngine.UI;
 
 public static class Build
 {
+    // The game's 13 guns (each names a prefab, e.g. S<Gun>) and the sprites a body is dressed in.
+    public static readonly string[] Guns = { "AK47", "DE", "Dragunov", "Glock", "Ingram", "Ithaca", "M16", "M21", "Makarov", "Mossberg", "MP5", "Remington", "Winchester" };
+    public static readonly string[] BodyParts = { "Head", "Arm-1", "Arm-2", "Body", "Leg-1", "Leg-2" };
+
     public static GameObject Obj(string name, Transform parent = null, params Type[] components)
     {
         var g = new GameObject(name, components);

@@ -18,8 +18,6 @@ using static Build;
 
 public static class Home
 {
-    public static readonly string[] Guns = { "AK47", "DE", "Dragunov", "Glock", "Ingram", "Ithaca", "M16", "M21", "Makarov", "Mossberg", "MP5", "Remington", "Winchester" };
-    static readonly string[] Skin = { "Head", "Arm-1", "Arm-2", "Body", "Leg-1", "Leg-2" };
     static readonly Vector2 BodySize = new Vector2(10, 40);
 
     public static void Scene1()
@@ -207,7 +205,7 @@ public static class Home
             var z = Obj("Zombie", null, typeof(Animation), typeof(AudioSource), typeof(BoxCollider2D), typeof(Move), typeof(RandomZombie));
             z.tag = "Enemy";
             z.GetComponent<BoxCollider2D>().size = BodySize;
-            foreach (var part in Skin) Sprite(part, z.transform, Vector3.zero);
+            foreach (var part in BodyParts) Sprite(part, z.transform, Vector3.zero);
             var move = z.GetComponent<Move>();
             move.MoveSpeed = 20;
             move.BulletParticle = particle("BulletParticle");
@@ -249,7 +247,7 @@ public static class Home
         var g = Obj(name, null, typeof(Animation), typeof(AudioSource));
         g.tag = tag;
         foreach (var s in scripts) g.AddComponent(s);
-        foreach (var part in Skin) Sprite(part, g.transform, Vector3.zero);
+        foreach (var part in BodyParts) Sprite(part, g.transform, Vector3.zero);
         var gun = Sprite("Gun", g.transform, new Vector3(-3, 5, 0));
         Obj("FirePoint", new Vector3(-4, 0, 0), gun.transform);
         return g;

@@ -8,8 +8,6 @@ using static Build;
 
 public static class Raid
 {
-    public static readonly string[] Guns = { "AK47", "DE", "Dragunov", "Glock", "Ingram", "Ithaca", "M16", "M21", "Makarov", "Mossberg", "MP5", "Remington", "Winchester" };
-    static readonly string[] Parts = { "Head", "Arm-1", "Arm-2", "Body", "Leg-1", "Leg-2" };
 
     public static void Scene()
     {
@@ -104,7 +102,7 @@ public static class Raid
         Add<Animation>(g);
         Add<AudioSource>(g);
         Add<BoxCollider2D>(g).size = new Vector2(8, 20);
-        foreach (var part in Parts) Obj(part, g.transform, typeof(SpriteRenderer));
+        foreach (var part in BodyParts) Obj(part, g.transform, typeof(SpriteRenderer));
         return g;
     }
 
