@@ -50,7 +50,6 @@ namespace UnityEngine
             Time.time = 0;
             Time.deltaTime = 0;
             Time.timeScale = 1;
-            Time.frameCount = 0;
             keysNext.Clear();
             KeysDown.Clear();
             pendingScene = -1;
@@ -120,7 +119,6 @@ namespace UnityEngine
             keysNext.Clear();
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             StartAll();
             Send("Update");
             RunRoutines();
@@ -208,8 +206,6 @@ namespace UnityEngine
             if (r.stack.Count > 0) routines.Add(r);
             return new Coroutine();
         }
-
-        internal static void StopCoroutines(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
 
         static void RunRoutines()
         {
@@ -301,7 +297,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static int frameCount { get; internal set; }
     }
 
     public class YieldInstruction { }
@@ -318,6 +313,5 @@ namespace UnityEngine
         internal int index;
         public bool allowSceneActivation { get; set; } = true;
         public bool isDone { get; internal set; }
-        public float progress { get { return allowSceneActivation ? 1f : 0.9f; } }
     }
 }
