@@ -189,7 +189,7 @@ public class Player
             case SpriteRenderer t: return (t.sprite ? "sprite " + t.sprite.name : "no sprite") + shown;
             case AudioSource t: return (t.clip ? t.clip.name : "no clip") + (t.isPlaying ? " playing" : "") + shown;
             case Behaviour _: return shown == "" ? "on" : "off";
-            case GameObject _: return shown == "" ? "shown" : "hidden";
+            case GameObject g: return g.isPrefab ? "prefab" : shown == "" ? "shown" : "hidden";
             default: return o.name + shown;
         }
     }
