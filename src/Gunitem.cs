@@ -58,6 +58,7 @@ public class Gunitem : MonoBehaviour
             GameObject.Find("Main Camera").GetComponent<DataLoad>().ReloadPeople();
         }          
         GameObject.Find("ChangeGunCanvas").GetComponent<ChangeGun>().ClearGuns();
+        ingameui.SurvsClose();
         ingameui.SurvsOpen();
         cgcanvas.enabled = false;      
     }

@@ -33,6 +33,7 @@ public static class Home
         spawn.enabled = false;
         load.Sounds = cam.GetComponent<AudioListener>();
         load.Music = days.music = cam.GetComponent<AudioSource>();
+        load.Music.loop = true;
         var click = Obj("Click", cam.transform, typeof(AudioSource)).GetComponent<AudioSource>();
         click.clip = Resources.Load<AudioClip>("click");
         ui.click = days.click = click;

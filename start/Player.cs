@@ -58,6 +58,7 @@ public class Player
     {
         string[] words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var (c, name) = Member(words[0]);
+        if (c is SQL) throw new ArgumentException("no button calls the save");
         var args = words.Skip(1).ToArray();
         var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
         if (m == null) throw new ArgumentException(c.GetType().Name + " has no public " + name + " taking " + args.Length + " values");
@@ -99,8 +100,7 @@ public class Player
         else if (target is Toggle toggle) toggle.isOn = bool.Parse(value);
         else if (target is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
         else if (target is Dropdown drop) drop.value = Option(drop, value);
-        else if (target is Text text) text.text = value;
-        else f.SetValue(c, Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
+        else throw new ArgumentException(c.GetType().Name + "." + name + " is no InputField, Toggle, Slider or Dropdown: nothing to type into");
         Engine.Frame();
     }
 

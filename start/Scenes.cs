@@ -27,6 +27,8 @@ public static class Scenes
         var menu = cam.GetComponent<MainMenu>();
         var tr = cam.GetComponent<Translate1>();
         cam.GetComponent<HiResScreenShots>().maincamera = cam.GetComponent<Camera>();
+        menu.tracks = cam.GetComponent<AudioSource>();
+        menu.tracks.loop = true;
 
         var bg = Obj("Background", null, typeof(SpriteRenderer), typeof(Parallax)).GetComponent<Parallax>();
         bg.scrollSpeed = 0.5f;

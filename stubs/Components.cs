@@ -31,9 +31,10 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public float pitch = 1;
+        public bool loop;
         [NonSerialized] float playedAt = -1;
 
-        public bool isPlaying { get { return clip && playedAt >= 0 && Time.time < playedAt + clip.length / Math.Max(pitch, 0.01f); } }
+        public bool isPlaying { get { return clip && playedAt >= 0 && (loop || Time.time < playedAt + clip.length / Math.Max(pitch, 0.01f)); } }
         public void Play() { playedAt = Time.time; }
         public void Stop() { playedAt = -1; }
     }

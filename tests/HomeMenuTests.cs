@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -80,10 +81,10 @@ public class HomeMenuTests : GameTest
     [Fact]
     public void H11_BarricadesAreSetInTheSaveAndTheScene()
     {
-        Rest(3, "Wood='100', Metal='100', Stone='100'", "UPDATE Progress set Value='1' WHERE Name='Premium'");
+        Rest(3, "Wood='100', Metal='100', Stone='100'");
         foreach (var (button, type, health) in new[] { ("Build6Button", "Stone", 1200), ("Build7Button", "Iron", 1800), ("Build5Button", "Wood", 600) })
         {
-            Do("call InGameUI." + button, "wait 2.5");
+            Do("call InGameUI." + button, "call Timer.SkipBuild");
             Assert.Equal(new[] { type, health.ToString() }, Save.Query("SELECT Type, Health FROM Defend WHERE Name='Block'", 2));
             var block = Assert.Single(GameObject.FindGameObjectsWithTag("Block")).GetComponent<BlockScript>();
             Assert.Equal((type, health), (block.type, block.curhealth));
@@ -95,10 +96,10 @@ public class HomeMenuTests : GameTest
     [Fact]
     public void H12_SpikesAndTheSawAreSetInTheSaveAndTheScene()
     {
-        Rest(3, "Wood='100', Metal='100'", "UPDATE Progress set Value='1' WHERE Name='Premium'");
+        Rest(3, "Wood='100', Metal='100'");
         foreach (var (button, type, health) in new[] { ("Build9Button", "2", 1200), ("Build10Button", "3", 1800), ("Build8Button", "1", 600) })
         {
-            Do("call InGameUI." + button, "wait 2.5");
+            Do("call InGameUI." + button, "call Timer.SkipBuild");
             Assert.Equal(new[] { type, health.ToString() }, Save.Query("SELECT Type, Health FROM Defend WHERE Name='Pin'", 2));
             var pins = Assert.Single(GameObject.FindGameObjectsWithTag("Pins")).GetComponent<PinsScript>();
             Assert.Equal((type, health), (pins.type, pins.curhealth));
@@ -125,6 +126,8 @@ public class HomeMenuTests : GameTest
     public void H14_H18_H20_AnAdFinishesABuildATradeOrAnUpgradeAtOnceButPremiumPlayersSeeNone()
     {
         Rest();
+        Assert.Throws<ArgumentException>(() => Do("set InGameUI.premium true"));
+        Assert.Throws<ArgumentException>(() => Do("call SQL.UpdateDB Progress Value 1"));
         Do("call InGameUI.Build1Button", "call Timer.SkipBuild");
         Assert.Equal("1", Save.Request("Buildings", "SingleBed"));
         Do("call InGameUI.ChangeOpen", "set ChangeMenu.resname Wood", "call ChangeMenu.ClearCountList", "set ChangeMenu.otherres Metal", "call ChangeMenu.Ready4Change");
@@ -136,7 +139,8 @@ public class HomeMenuTests : GameTest
         Assert.Equal(3, output.ToString().Split("Ad: video shown").Length - 1);
         Assert.Equal((0, 0), (Days.actions, Days.stack));
 
-        Save.NonQuery("UPDATE Progress set Value='1' WHERE Name='Premium'");
+        Open(0);
+        Find<Purchaser>().ProcessPurchase(new PurchaseEventArgs(new Product("com.norravo.zombieforest.noads")));
         Save.NonQuery("UPDATE Progress set Value='1' WHERE Name='Actions'");
         Open(2);
         Do("wait 0.1", "call InGameUI.Build4Button", "call Timer.SkipBuild");
@@ -174,8 +178,9 @@ public class HomeMenuTests : GameTest
         Assert.NotNull(Assert.Single(GameObject.FindGameObjectsWithTag("Player")).GetComponent<PM21>());
         Assert.False(canvas.enabled);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Gunitem"));
+        Assert.Equal(3, Tiles<SurvsMenu>("Survtile").Length);
 
-        Do("call InGameUI.SurvsClose", "call InGameUI.SurvsOpen", "call SurvsMenu#2.ChangeGun");
+        Do("call SurvsMenu#2.ChangeGun");
         items = Tiles<Gunitem>("Gunitem");
         Assert.False(items.Single(i => i.gunowner.text == "Player").cgbutton.enabled);
         Do("call Gunitem#2.GunChangeButton");

@@ -317,6 +317,26 @@ public class HomeTests : GameTest
     }
 
     [Fact]
+    public void H5_AfterARaidsReturnTheBittenEventDeletesThePersonItNames()
+    {
+        Saved("Dragunov", 9, false, "Ann:AK47", "Bob:Glock", "Cid:DE");
+        Save.NonQuery("UPDATE Progress set Value='1' WHERE Name='Completed'");
+        // Ann and Bob went on a raid and came back: their rows are new, the rowids are 3, 4, 5.
+        Save.NonQuery("DELETE FROM People WHERE Name IN ('Ann','Bob')");
+        Save.NonQuery("INSERT INTO People VALUES ('Ann','AK47','1','7'),('Bob','Glock','1','7')");
+        Open(2);
+        Do("wait 2", "call DaysTimer.EventClose");
+        int seed = 0;
+        for (UnityEngine.Random.InitState(seed); UnityEngine.Random.Range(0, 13) != 10; UnityEngine.Random.InitState(++seed)) { }
+        UnityEngine.Random.InitState(seed);
+        Do("call DaysTimer.RandomEvent");
+        string bitten = Days.eventinfo.text.Split(" was beaten")[0];
+        Assert.Contains(bitten, new[] { "Ann", "Bob", "Cid" });
+        Assert.Equal("0", Save.Query("SELECT COUNT(*) FROM People WHERE Name='" + bitten + "'", 1)[0]);
+        Assert.Equal(new[] { "2", "1" }, new[] { Save.Query("SELECT COUNT(*) FROM People", 1)[0], Value("Progress", "Dead") });
+    }
+
+    [Fact]
     public void H6_TheCountdownEndsInTheNextWave()
     {
         Saved("Dragunov", 2, true, "Ann:AK47");
@@ -336,6 +356,7 @@ public class HomeTests : GameTest
         Assert.False(UI.awardbutton.activeSelf);
         Assert.NotEmpty(Tagged("Enemy"));
         Assert.Equal(80, Find<Spawn>().zhealth);
+        Assert.Equal("forest playing", Player.Value(Find<DataLoad>().Music));
     }
 
     [Fact]

@@ -343,7 +343,7 @@ public class DaysTimer : MonoBehaviour {
 		switch (tempevent) {
 		case 0:
 			if (peoplecount > 1) {
-				eventname = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount + 1)), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount + 1)) - 1), 1) [0];
 					if (locale.lang == "RU") {
 						eventtext = eventname + " пошел по нужде и обнаружил ящик энергетиков.\r\nСвободные люди: +" + peoplecount;
 					} else {
@@ -636,7 +636,7 @@ public class DaysTimer : MonoBehaviour {
 			break;
 		case 4:
 			if (peoplecount > 1) {
-				eventname = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount)), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				foundgun = UnityEngine.Random.Range (0, 12);
 				foundgunlvl = UnityEngine.Random.Range (1, (gamelvl + 3));
 					if(locale.lang == "RU"){
@@ -651,7 +651,7 @@ public class DaysTimer : MonoBehaviour {
 			break;
 		case 5:
 			if (peoplecount > 1) {
-				eventname = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount)), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				foundgun = UnityEngine.Random.Range (0, 12);
 				foundgunlvl = UnityEngine.Random.Range (1, (gamelvl + 3));
 					if (locale.lang == "RU") {
@@ -666,7 +666,7 @@ public class DaysTimer : MonoBehaviour {
 			break;
 		case 10:
 			if (peoplecount > 1) {
-				eventname = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount)), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 					if (locale.lang == "RU") {
 						eventtext = eventname + " был укушен и мутировал. Пришлось его пристрелить.\r\nЛюди: -1";
 					} else {
@@ -685,10 +685,10 @@ public class DaysTimer : MonoBehaviour {
 			break;
 		case 11:
 			if (peoplecount > 2) {
-				eventname = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount)), 1) [0];
-				eventname2 = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount)), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
+				eventname2 = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				while (eventname == eventname2) {
-					eventname2 = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount + 1)), 1) [0];
+					eventname2 = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount + 1)) - 1), 1) [0];
 				}
 					if (locale.lang == "RU") {
 						eventtext = eventname + " скрывал, что был укушен. Когда мы его пристрелили, " + eventname2 + " уже был съеден.\r\nЛюди: -2";
@@ -710,7 +710,7 @@ public class DaysTimer : MonoBehaviour {
 			break;
 		case 12:
 			if (peoplecount > 1) {
-				eventname = sql.Query ("SELECT Name FROM People where rowid=" + UnityEngine.Random.Range (1, (peoplecount)), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				lostres1 = UnityEngine.Random.Range (0, Mathf.RoundToInt (int.Parse (bulletscount.text) / 4));
 				bulletscount.text = (int.Parse (bulletscount.text) - lostres1).ToString ();
 				lostres2 = UnityEngine.Random.Range (0, Mathf.RoundToInt (int.Parse (foodcount.text) / 4));

@@ -337,7 +337,7 @@ INSERT INTO Help VALUES (
     'Other survivors',  -- 15
     'On the way home your team may meet other people. Friendly survivors offer an exchange, but you can also attack them. Marauders want to be paid to let you pass: pay them or fight. In a battle both sides shoot until one of them is wiped out. The winner takes the bullets, medkits and guns of the other side.',  -- 16
     'Score',  -- 17
-    'When the game is over, your score is the number of days survived multiplied by the zombies killed minus the survivors lost. Your best games go to the leaderboard. Every zombie you kill also counts towards your level, which is recalculated after each game and sets the lowest level of the guns you start with and find.'  -- 18
+    'When the game is over, your score is the number of days survived multiplied by the difference between the zombies killed and the survivors lost. Your best games go to the leaderboard. Every zombie you kill also counts towards your level, which is recalculated after each game and sets the lowest level of the guns you start with and find.'  -- 18
 );
 
 INSERT INTO Help VALUES (
