@@ -2,7 +2,7 @@
 // guns, the raid planner, pause, quit and the rewarded video.
 // Home.Scene1 calls HomeMenus.Build(cam) once it has made what the menus share with the rest of the base, found here
 // by name: the resource Texts (BulletsCount, FoodCount, WaterCount, MedCount, MetalCount, WoodCount, StoneCount), the
-// canvases BuildingCanvas, GunsCanvas and ChangeGunCanvas, and the warning and new-survivor popups.
+// canvas ChangeGunCanvas; BuildingCanvas and GunsCanvas through InGameUI.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,8 +30,6 @@ public static class HomeMenus
         if (g == null) throw new InvalidOperationException("HomeMenus.Build needs " + name + ": call it after Home.Scene1 has made it");
         return g;
     }
-
-    static Canvas NamedCanvas(Canvas given, string name) { return given != null ? given : Named(name).GetComponent<Canvas>(); }
 
     // A button with its label as a child Text.
     static Button Labelled(string name, Transform parent, object script, string field)
@@ -66,7 +64,6 @@ public static class HomeMenus
     // H9-H14: BuildMenu on BuildingCanvas, a scroll of twelve items, each with its Build button and Timer slider.
     static void BuildingMenu(InGameUI ui, Translate3 tr)
     {
-        ui.build = NamedCanvas(ui.build, "BuildingCanvas");
         var menu = ui.build.gameObject.AddComponent<BuildMenu>();
         var parent = ui.build.transform;
         Labels(tr, parent, "buildheader");
@@ -116,7 +113,6 @@ public static class HomeMenus
     // H19, H20: GunsMenu on GunsCanvas: the gun chosen, its figures now and next, the cost and the GunsTimer slider.
     static void UpgradeMenu(InGameUI ui, Translate3 tr)
     {
-        ui.guns = NamedCanvas(ui.guns, "GunsCanvas");
         var menu = ui.guns.gameObject.AddComponent<GunsMenu>();
         var parent = ui.guns.transform;
         menu.gunscanvas = ui.guns;
@@ -233,16 +229,6 @@ public static class HomeMenus
         Labels(tr, ui.quitcanv.transform, "quitinfo");
 
         if (ui.deadcanv == null) ui.deadcanv = Canvas("DeadCanvas", false);
-        if (ui.warningcanv == null)
-        {
-            ui.warningcanv = Canvas("WarningCanvas", false);
-            Labels(ui, ui.warningcanv.transform, "warningtext");
-        }
-        if (ui.awardbutton == null)
-        {
-            ui.awardbutton = Widget<Button>("awardbutton", ui.toppanel != null ? ui.toppanel.transform : null).gameObject;
-            ui.awardbutton.SetActive(false);
-        }
         ui.awardwcanv = Canvas("AwardWarningCanvas", false);
         Labels(ui, ui.awardwcanv.transform, "awardwtext");
         ui.awardyescanv = Canvas("AwardCanvas", false);

@@ -37,20 +37,10 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            ShowResult result;
-            if (IsReady(placementId))
-            {
-                Console.WriteLine("Ad: " + placementId + " shown");
-                result = ShowResult.Finished;
-            }
-            else
-            {
-                Console.WriteLine("Ad: " + placementId + " not ready");
-                result = ShowResult.Failed;
-            }
+            Console.WriteLine("Ad: " + placementId + " shown");
             if (showOptions != null && showOptions.resultCallback != null)
             {
-                showOptions.resultCallback(result);
+                showOptions.resultCallback(ShowResult.Finished);
             }
         }
     }

@@ -49,7 +49,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
         public bool enabled;
         public float speed = 1;
     }
@@ -65,7 +64,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
+                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState();
                 return s;
             }
         }
@@ -143,7 +142,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics2D

@@ -27,7 +27,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Copies.Instantiate(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Copies.Instantiate(original, position, rotation); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Copies.Instantiate(original, position, rotation); }
 
@@ -53,8 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] types)
         {

@@ -55,21 +55,19 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
-        public ProductType type { get; }
     }
 
     public class Product
     {
-        public Product(string id, ProductType type = ProductType.Consumable)
+        public Product(string id)
         {
-            definition = new ProductDefinition(id, type);
+            definition = new ProductDefinition(id);
             availableToPurchase = true;
             hasReceipt = false;
         }
@@ -142,7 +140,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new Product(id, type));
+            products.Add(new Product(id));
             return this;
         }
 
@@ -158,13 +156,11 @@ namespace UnityEngine.Purchasing
             throw new ArgumentException("No binding for configuration type " + typeof(T));
         }
 
+        // No receipt is checked here, so the key is not kept.
         private class GooglePlayConfiguration : IGooglePlayConfiguration
         {
-            public string publicKey;
-
             public void SetPublicKey(string key)
             {
-                publicKey = key;
             }
         }
     }
@@ -173,11 +169,6 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0)
-            {
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
             ProductCollection products = new ProductCollection(new List<Product>(builder.products));
             listener.OnInitialized(new StoreController(listener, products), new ExtensionProvider());
         }

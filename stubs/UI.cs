@@ -138,7 +138,6 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(int sceneBuildIndex) { Engine.LoadScene(sceneBuildIndex); }
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { Engine.LoadScene(sceneBuildIndex); }
-        public static void LoadScene(string sceneName) { Engine.LoadScene(Engine.IndexOf(sceneName)); }
 
         // The new scene comes in once allowSceneActivation is set.
         public static AsyncOperation LoadSceneAsync(string sceneName)
