@@ -72,6 +72,7 @@ public class PM21 : MonoBehaviour {
                             }
                             else
                             {
+                                reload = true;
                                 StartCoroutine(Wait());
                             }
                         }
@@ -82,7 +83,7 @@ public class PM21 : MonoBehaviour {
                 }
                 break;
             }
-            if (reload & !ShotSound.isPlaying)
+            if (reload & !ShotSound.isPlaying & clip > 0)
             {
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/M21Shooting");
                 reload = false;

@@ -74,6 +74,7 @@ public class PRemington : MonoBehaviour {
                         }
                         else
                         {
+                            reload = true;
                             StartCoroutine(Wait());
                         }
 
@@ -86,7 +87,7 @@ public class PRemington : MonoBehaviour {
 
                 break;
             }
-            if (reload & !ShotSound.isPlaying)
+            if (reload & !ShotSound.isPlaying & clip > 0)
             {
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/RemingtonShooting");
                 reload = false;

@@ -167,6 +167,24 @@ public class BattleTests : GameTest
         Assert.All(Tagged("SurvDead").Where(g => g.GetComponent<EnemySurvScript>() != null), g => Assert.Equal("EnemyDead", g.GetComponent<Animation>().playing));
     }
 
+    // Seed 29's two enemies outlast the party's clip; the enemy's M21 is seed 71's (two M21s), where the party's Ithaca
+    // can't reload from 2 bullets, so no draw comes.
+    [Theory]
+    [InlineData("BattleWinchester")]
+    [InlineData("BattleDragunov")]
+    [InlineData("BattleIthaca")]
+    [InlineData("BattleMossberg")]
+    [InlineData("EnemyM21")]
+    public void B5_AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
+    {
+        bool enemy = gun.StartsWith("Enemy");
+        Raid(enemy ? 71 : 29, enemy ? 2 : 0, 3000, "Ann " + (enemy ? "Ithaca" : gun.Substring(6)) + " 1");
+        Do("call BattleScript.StartFight");
+        var type = typeof(BattleScript).Assembly.GetType(gun);
+        var guns = Tagged(enemy ? "Enemy" : "Surv").Select(g => (MonoBehaviour)g.GetComponent(type)).ToArray();
+        EmptyGunReloadsOnceWhenBulletsCome(() => Tagged(enemy ? "Surv" : "Enemy").Length > 0, guns[0], enemy ? Battle.enemybulletstext : Battle.mybulletstext, guns.Skip(1).ToArray());
+    }
+
     [Fact]
     public void B6_WinTakesTheEnemysBulletsMedsAndGuns()
     {

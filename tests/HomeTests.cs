@@ -171,6 +171,30 @@ public class HomeTests : GameTest
         Assert.Equal("5", Value("Progress", "Killed"));
     }
 
+    [Theory]
+    [InlineData("Mossberg")]
+    [InlineData("Ithaca")]
+    [InlineData("Remington")]
+    [InlineData("Dragunov")]
+    [InlineData("DE")]
+    [InlineData("PDragunov")]
+    public void H2_AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
+    {
+        bool hero = gun.StartsWith("P");
+        if (hero) Saved(gun.Substring(1), 10, false);
+        else Saved("Dragunov", 10, false, "Ann:" + gun);
+        Save.NonQuery("UPDATE Resources set Bullets='0'");
+        Save.NonQuery("UPDATE " + (hero ? "Player" : "People") + " set Lvl='16'");
+        Save.NonQuery("UPDATE Defend set Health='0' WHERE Name='Pin'"); // the zombies walk on to the barricade, in the shotguns' reach
+        Open(2);
+        var type = typeof(DataLoad).Assembly.GetType(gun);
+        var shooter = (MonoBehaviour)Tagged(hero ? "Player" : "Surv")[0].GetComponent(type);
+        float x = shooter.transform.position.x;
+        // The guns see zombies on their left within their distance; the hero's not those within 150 of him.
+        Func<bool> sight = () => Tagged("Enemy").Any(z => z.transform.position.x >= x - (float)type.GetField("distance").GetValue(shooter) && (!hero || z.transform.position.x < x - 150));
+        EmptyGunReloadsOnceWhenBulletsCome(sight, shooter, GameObject.Find("BulletsCount").GetComponent<Text>(), hero ? new MonoBehaviour[0] : new[] { Find<PDragunov>() });
+    }
+
     [Fact]
     public void H2_ZombiesBiteTheDefencesAndThePeopleAndThePinsHurtThem()
     {

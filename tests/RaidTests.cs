@@ -109,6 +109,21 @@ public class RaidTests : GameTest
         Assert.Equal(1, Tagged("SurvDead"));
     }
 
+    [Theory]
+    [InlineData("Ithaca")]
+    [InlineData("Winchester")]
+    [InlineData("Dragunov")]
+    [InlineData("M21")]
+    public void R3_AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
+    {
+        Arrive("Ann:" + gun + ":16", bullets: 0, meds: 1000, beds: 0, day: 60);
+        Search("unknownr");
+        var shooter = (MonoBehaviour)GameObject.FindGameObjectWithTag("Surv").GetComponent(typeof(NewRaid).Assembly.GetType("Raid" + gun));
+        float x = shooter.transform.position.x;
+        Func<bool> sight = () => GameObject.FindGameObjectsWithTag("Enemy").Any(z => z.transform.position.x >= x - (float)shooter.GetType().GetField("distance").GetValue(shooter));
+        EmptyGunReloadsOnceWhenBulletsCome(sight, shooter, Raid.raidbulletstext);
+    }
+
     [Fact]
     public void R4_ACleanedHouseGivesItsLootAndItsSurvivor()
     {

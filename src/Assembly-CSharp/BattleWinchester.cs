@@ -91,12 +91,13 @@ public class BattleWinchester : MonoBehaviour
 					}
 					else
 					{
+						reload = true;
 						StartCoroutine(Wait());
 					}
 				}
 				break;
 			}
-			if (reload && !ShotSound.isPlaying)
+			if (reload && !ShotSound.isPlaying && clip > 0)
 			{
 				ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterShooting");
 				reload = false;
@@ -118,7 +119,7 @@ public class BattleWinchester : MonoBehaviour
 		}
 		else if (Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4) > 0)
 		{
-			clip = Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4);
+			clip = Mathf.CeilToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4f);
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)).ToString();
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterReload");
 			base.gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;

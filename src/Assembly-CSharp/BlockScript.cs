@@ -52,7 +52,7 @@ public class BlockScript : MonoBehaviour
 			GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("UPDATE Defend SET Health='0' WHERE Name='Block'");
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
-		else if (curhealth < lasthealth && lasthealth >= 400 * koeff && curhealth < 400 * koeff)
+		else if (curhealth < lasthealth && lasthealth >= 400 * koeff && curhealth < 400 * koeff && curhealth >= 200 * koeff)
 		{
 			lasthealth = curhealth;
 			BlockState(type, 2);

@@ -63,6 +63,7 @@ public class AK47 : MonoBehaviour
 					
 					else
 					{
+						reload = true;
 						ReloadGun();
 					}
 				}

@@ -63,6 +63,7 @@ public class BattleAK47 : MonoBehaviour
 					}
 					else
 					{
+						reload = true;
 						ReloadGun();
 					}
 				}

@@ -68,6 +68,7 @@ public class BattleDE : MonoBehaviour
 					
 					else
 					{
+						reload = true;
 						ReloadGun();
 					}
 				}

@@ -51,11 +51,12 @@ public GameObject[] enemies;
 				if (clip != 1) { clip -= 1;}
 				else { clip -= 1; reload = true; StartCoroutine(Wait());}
 				} else {
+					reload = true;
 					StartCoroutine(Wait());
 				}
     		}
 		break;
-    	} else if (reload && !ShotSound.isPlaying) {ShotSound.clip = Resources.Load("GunSounds/DragunovShooting") as AudioClip; reload = false;}
+    	} else if (reload && !ShotSound.isPlaying && clip > 0) {ShotSound.clip = Resources.Load("GunSounds/DragunovShooting") as AudioClip; reload = false;}
     	}
     }
     void ReloadGun() {

@@ -49,6 +49,7 @@ public GameObject[] enemies;
 				if (clip != 1) { clip -= 1;}
 				else { clip -= 1; reload = true; ReloadGun();}
 				} else {
+					reload = true;
 					ReloadGun();
 				}
     		}

@@ -66,6 +66,7 @@ public class Glock : MonoBehaviour
                         }
                     } else
                     {
+                        reload = true;
                         ReloadGun();
                     }                    
                 }

@@ -52,6 +52,7 @@ public class BattleMP5 : MonoBehaviour {
 						}
 		}
 			else {
+				reload = true;
 				ReloadGun();
 			}
 			}

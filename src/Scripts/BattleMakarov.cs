@@ -55,6 +55,7 @@ public class  BattleMakarov: MonoBehaviour {
 						}
 		}
 			else {
+				reload = true;
 				ReloadGun();
 			}
 			}

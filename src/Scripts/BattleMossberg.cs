@@ -72,13 +72,14 @@ public class BattleMossberg : MonoBehaviour {
 
 		}
 			else {
+				reload = true;
 				StartCoroutine(Wait ());
 			}
 			}
 				break;
 				}
 			else {
-			if (reload & !ShotSound.isPlaying) {
+			if (reload & !ShotSound.isPlaying & clip > 0) {
 						ShotSound.clip = Resources.Load<AudioClip> ("GunSounds/MossbergShooting");
 						reload = false;
 					}					
@@ -98,7 +99,7 @@ public class BattleMossberg : MonoBehaviour {
 			ShotSound.Play();
 		}
 		else if (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) > 0) {
-			clip = Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4);
+			clip = Mathf.CeilToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4f);
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)).ToString();
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergReload");
 			gameObject.GetComponent<Animation>()["MossbergReload"].enabled = true;

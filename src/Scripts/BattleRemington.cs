@@ -57,13 +57,14 @@ public class BattleRemington : MonoBehaviour {
 						}
 		}
 			else {
+				reload = true;
 				StartCoroutine(Wait ());
 			}
 			}
 				break;
 				}
 			else {
-			if (reload & !ShotSound.isPlaying) {
+			if (reload & !ShotSound.isPlaying & clip > 0) {
 						ShotSound.clip = Resources.Load<AudioClip> ("GunSounds/RemingtonShooting");
 						reload = false;
 					}					

@@ -88,7 +88,10 @@ public class EnemyMossberg : MonoBehaviour
                         }
                     }
                     else
+                    {
+                        reload = true;
                         StartCoroutine(Wait());
+                    }
                 }
                 break;
             }
@@ -96,7 +99,7 @@ public class EnemyMossberg : MonoBehaviour
             {
                 if (reload)
                 {
-                    if (!ShotSound.isPlaying)
+                    if (!ShotSound.isPlaying && clip > 0)
                     {
                         ShotSound.clip = (AudioClip)Resources.Load("GunSounds/MossbergShooting", typeof(AudioClip));
                         reload = false;
@@ -125,7 +128,7 @@ public class EnemyMossberg : MonoBehaviour
         {
             if (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) > 0)
             {
-                clip = (Mathf.RoundToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)/4));
+                clip = Mathf.CeilToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)/4f);
                 GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)).ToString();
     
                 ShotSound.clip = (AudioClip)Resources.Load("GunSounds/MossbergReload", typeof(AudioClip));

@@ -72,7 +72,10 @@ public class EnemyRemington : MonoBehaviour
                         }
                     }
                     else
+                    {
+                        reload = true;
                         StartCoroutine(Wait());
+                    }
                 }
                 break;
             }
@@ -80,7 +83,7 @@ public class EnemyRemington : MonoBehaviour
             {
                 if (reload)
                 {
-                    if (!ShotSound.isPlaying)
+                    if (!ShotSound.isPlaying && clip > 0)
                     {
                         ShotSound.clip = (AudioClip)Resources.Load("GunSounds/RemingtonShooting", typeof(AudioClip));
                         reload = false;

@@ -86,7 +86,10 @@ public class EnemyWinchester : MonoBehaviour
                         }
                     }
                     else
+                    {
+                        reload = true;
                         StartCoroutine(Wait());
+                    }
                 }
                 break;
             }
@@ -94,7 +97,7 @@ public class EnemyWinchester : MonoBehaviour
             {
                 if (reload)
                 {
-                    if (!ShotSound.isPlaying)
+                    if (!ShotSound.isPlaying && clip > 0)
                     {
                         ShotSound.clip = (AudioClip)Resources.Load("GunSounds/WinchesterShooting", typeof(AudioClip));
                         reload = false;
@@ -123,7 +126,7 @@ public class EnemyWinchester : MonoBehaviour
         {
             if (Mathf.RoundToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)/4) > 0)
             {
-                clip = Mathf.RoundToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)/4);
+                clip = Mathf.CeilToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)/4f);
                 GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)).ToString();
     
                 ShotSound.clip = (AudioClip)Resources.Load("GunSounds/WinchesterReload", typeof(AudioClip));

@@ -73,6 +73,7 @@ void Update()
                     }
                 } else {
 
+                    reload = true;
                     ReloadGun();
                 }
             }

@@ -99,12 +99,13 @@ public class Mossberg : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
                 break;
             }
-            else if (reload & !ShotSound.isPlaying)
+            else if (reload & !ShotSound.isPlaying & clip > 0)
             {
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergShooting");
                 reload = false;
@@ -129,7 +130,7 @@ public class Mossberg : MonoBehaviour
         }
         else if (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) > 0)
         {
-            clip = Mathf.RoundToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4);
+            clip = Mathf.CeilToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4f);
 
             GameObject.Find("BulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text)).ToString();
 

@@ -60,6 +60,7 @@ public class RaidAK47 : MonoBehaviour {
                         }
                     }
                     else {
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -63,6 +63,7 @@ public class RaidDE : MonoBehaviour {
                         }
                     }
                     else {
+                        reload = true;
                         ReloadGun();
                     }
                 }

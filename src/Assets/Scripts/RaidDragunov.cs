@@ -63,13 +63,14 @@ public class RaidDragunov : MonoBehaviour {
                         }
                     }
                     else {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
                 break;
             }
             else {
-                if (reload & !ShotSound.isPlaying) {
+                if (reload & !ShotSound.isPlaying & clip > 0) {
                     ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DragunovShooting");
                     reload = false;
                 }

@@ -63,6 +63,7 @@ public class RaidGlock : MonoBehaviour {
                         }
                     }
                     else {
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -60,6 +60,7 @@ public class RaidIngram : MonoBehaviour {
                         }
                     }
                     else {
+                        reload = true;
                         ReloadGun();
                     }
                 }

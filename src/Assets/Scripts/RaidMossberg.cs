@@ -95,11 +95,12 @@ public class RaidMossberg : MonoBehaviour {
 							StartCoroutine (Wait ());
 						}
 					} else {
+						reload = true;
 						StartCoroutine(Wait());
 					}
 				}
 				break;
-			} else if (reload == true && !ShotSound.isPlaying) {
+			} else if (reload == true && !ShotSound.isPlaying && clip > 0) {
 				ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergShooting");
 				reload = false;
 			}
@@ -116,7 +117,7 @@ public class RaidMossberg : MonoBehaviour {
 			gameObject.GetComponent<Animation> ().Play("MossbergReload");
 			ShotSound.Play();
 		} else if (int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) > 0) {
-			clip = Mathf.RoundToInt(int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) / 4);
+			clip = Mathf.CeilToInt(int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) / 4f);
 			GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text = (int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) - int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text)).ToString();
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/MossbergReload");
 			gameObject.GetComponent<Animation> ()["MossbergReload"].enabled = true;

@@ -74,6 +74,7 @@ public class BattleGlock : MonoBehaviour {
                     }
                     else {
                     
+                        reload = true;
                         ReloadGun();
             }
         }

@@ -69,6 +69,7 @@ public class BattleIngram : MonoBehaviour {
                             }
                     }
                     else {
+                    reload = true;
                     ReloadGun();
                         
             }

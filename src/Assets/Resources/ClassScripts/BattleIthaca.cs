@@ -89,6 +89,7 @@ public class BattleIthaca : MonoBehaviour {
                             }
                     }
                     else {
+                    reload = true;
                     StartCoroutine(Wait());
                         
             }
@@ -97,7 +98,7 @@ public class BattleIthaca : MonoBehaviour {
         }
 
         // конец перезарядки - возможность стрелять снова
-        else if (reload == true && !ShotSound.isPlaying){
+        else if (reload == true && !ShotSound.isPlaying && clip > 0){
                    
                     ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaShooting");
                     reload = false; 
@@ -123,7 +124,7 @@ public class BattleIthaca : MonoBehaviour {
     //если у игрока не достаточно патрон, но все же осталось для перезарядки
     else if (Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4) > 0) {
         //забираем у игрока новые патроны
-        clip = Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4);
+        clip = Mathf.CeilToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)/4f);
         GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text))).ToString();
         //перезарядка
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaReload");

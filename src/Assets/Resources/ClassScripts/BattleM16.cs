@@ -69,6 +69,7 @@ public class BattleM16 : MonoBehaviour {
                             }
                     }
                     else {
+                    reload = true;
                     ReloadGun();
                         
             }

@@ -75,6 +75,7 @@ public class BattleM21 : MonoBehaviour {
                             }
                     }
                     else {
+                    reload = true;
                     StartCoroutine(Wait());
                         
             }
@@ -83,7 +84,7 @@ public class BattleM21 : MonoBehaviour {
         }
 
         // конец перезарядки - возможность стрелять снова
-        else if (reload == true && !ShotSound.isPlaying){
+        else if (reload == true && !ShotSound.isPlaying && clip > 0){
                    
                     ShotSound.clip = Resources.Load<AudioClip>("GunSounds/M21Shooting");
                     reload = false; 

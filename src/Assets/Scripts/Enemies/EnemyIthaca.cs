@@ -90,11 +90,12 @@ public class EnemyIthaca : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 break;
             }
-            else if ((reload == true) & (ShotSound.isPlaying == false))
+            else if ((reload == true) & (ShotSound.isPlaying == false) & (clip > 0))
             {
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/IthacaShooting");
                 reload = false;
@@ -118,7 +119,7 @@ public class EnemyIthaca : MonoBehaviour
         }
         else if (Mathf.RoundToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)/4) > 0)
         {
-            clip = int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) / 4;
+            clip = Mathf.CeilToInt(int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) / 4f);
             GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text =
                 (int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text) -
                  int.Parse(GameObject.Find("EnemyBulletsCount").GetComponent<Text>().text)).ToString();

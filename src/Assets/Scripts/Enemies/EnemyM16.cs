@@ -64,6 +64,7 @@ public class EnemyM16 : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 break;

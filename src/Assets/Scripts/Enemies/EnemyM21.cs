@@ -70,11 +70,12 @@ public class EnemyM21 : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 break;
             }
-            else if ((reload == true) & (ShotSound.isPlaying == false))
+            else if ((reload == true) & (ShotSound.isPlaying == false) & (clip > 0))
             {
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/M21Shooting");
                 reload = false;

@@ -64,6 +64,7 @@ public class EnemyMP5 : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 break;

@@ -68,6 +68,7 @@ public class EnemyMakarov : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -103,6 +103,7 @@ public class RaidIthaca : MonoBehaviour {
                             StartCoroutine(Wait());
                         }
 					}else{
+                            reload = true;
                             StartCoroutine(Wait());
 					}
                 }
@@ -110,7 +111,7 @@ public class RaidIthaca : MonoBehaviour {
             }
             else
             {
-                if (reload && !ShotSound.isPlaying)
+                if (reload && !ShotSound.isPlaying && clip > 0)
                 {
                     ShotSound.clip = (AudioClip)Resources.Load("GunSounds/IthacaShooting");
                     reload = false;
@@ -136,7 +137,7 @@ public class RaidIthaca : MonoBehaviour {
         }
         else if (Mathf.RoundToInt(int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) / 4)>0)
         {
-            clip = Mathf.RoundToInt(int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) / 4);
+            clip = Mathf.CeilToInt(int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) / 4f);
             GameObject.Find("RaidBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("RaidBulletsCount").GetComponent<Text>().text)).ToString();
 
             ShotSound.clip = (AudioClip)Resources.Load("GunSounds/IthacaReload");

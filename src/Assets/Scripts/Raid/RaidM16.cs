@@ -81,6 +81,7 @@ public class RaidM16 : MonoBehaviour {
                             ReloadGun();
                         }
 					}else{
+                            reload = true;
                             ReloadGun();
 					}
                 }

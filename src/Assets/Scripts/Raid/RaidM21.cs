@@ -83,6 +83,7 @@ public class RaidM21 : MonoBehaviour {
                             StartCoroutine(Wait());
                         }
                     }else{
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
@@ -90,7 +91,7 @@ public class RaidM21 : MonoBehaviour {
             }
             else
             {
-                if (reload && !ShotSound.isPlaying)
+                if (reload && !ShotSound.isPlaying && clip > 0)
                 {
                     ShotSound.clip = (AudioClip)Resources.Load("GunSounds/M21Shooting");
                     reload = false;

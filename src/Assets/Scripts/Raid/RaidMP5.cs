@@ -80,6 +80,7 @@ public class RaidMP5 : MonoBehaviour {
                             ReloadGun();
                         }
 					}else{
+                            reload = true;
                             ReloadGun();
 					}
                 }

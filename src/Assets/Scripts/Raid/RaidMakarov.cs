@@ -83,6 +83,7 @@ public class RaidMakarov : MonoBehaviour {
                             ReloadGun();
                         }
                     }else{
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -88,11 +88,12 @@ public class RaidWinchester : MonoBehaviour {
 							StartCoroutine (Wait ());
 						}
 					} else {
+						reload = true;
 						StartCoroutine(Wait());
 					}
 				}
 				break;
-			} else if (reload == true && !ShotSound.isPlaying) {
+			} else if (reload == true && !ShotSound.isPlaying && clip > 0) {
 				ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterShooting");
 				reload = false;
 			}
@@ -109,7 +110,7 @@ public class RaidWinchester : MonoBehaviour {
 			gameObject.GetComponent<Animation> ().Play("WinchesterReload");
 			ShotSound.Play();
 		} else if (Mathf.RoundToInt(int.Parse (GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) / 4) > 0) {
-			clip = Mathf.RoundToInt(int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) / 4);
+			clip = Mathf.CeilToInt(int.Parse(GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text) / 4f);
 			GameObject.Find ("RaidBulletsCount").GetComponent<Text> ().text = "0";
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterReload");
 			gameObject.GetComponent<Animation> ()["WinchesterReload"].enabled = true;

@@ -71,6 +71,7 @@ public class PDragunov : MonoBehaviour {
                         }
                         else
                         {
+                            reload = true;
                             StartCoroutine(Wait());
                         }
                     }
@@ -81,7 +82,7 @@ public class PDragunov : MonoBehaviour {
                 }
                 break;
             }
-            if (reload & !ShotSound.isPlaying)
+            if (reload & !ShotSound.isPlaying & clip > 0)
             {
                 ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DragunovShooting");
                 reload = false;

@@ -66,6 +66,7 @@ public class Ingram : MonoBehaviour {
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -82,6 +82,7 @@ public class Ithaca : MonoBehaviour {
                     }
                     else
                     {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
@@ -89,7 +90,7 @@ public class Ithaca : MonoBehaviour {
             }
             else
             {
-                if (reload == true && ShotSound.isPlaying == false)
+                if (reload == true && ShotSound.isPlaying == false && clip > 0)
                 {
                     ShotSound.clip = (AudioClip)Resources.Load("GunSounds/IthacaShooting");
                     reload = false;
@@ -112,7 +113,7 @@ public class Ithaca : MonoBehaviour {
         }
         else if (Mathf.RoundToInt(System.Convert.ToInt32(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4) > 0)
         {
-            clip = System.Convert.ToInt32(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4;
+            clip = Mathf.CeilToInt(System.Convert.ToInt32(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4f);
             GameObject.Find("BulletsCount").GetComponent<Text>().text = System.Convert.ToInt32(GameObject.Find("BulletsCount").GetComponent<Text>().text) - System.Convert.ToInt32(GameObject.Find("BulletsCount").GetComponent<Text>().text) + "";
             ShotSound.clip = (AudioClip)Resources.Load("GunSounds/IthacaReload");
             gameObject.GetComponent<Animation>()["IthacaReload"].enabled = true;

@@ -65,6 +65,7 @@ public class M16 : MonoBehaviour {
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 }

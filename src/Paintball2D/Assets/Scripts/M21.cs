@@ -67,6 +67,7 @@ public class M21 : MonoBehaviour {
                     }
                     else
                     {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
@@ -74,7 +75,7 @@ public class M21 : MonoBehaviour {
             }
             else
             {
-                if (reload == true && ShotSound.isPlaying == false)
+                if (reload == true && ShotSound.isPlaying == false && clip > 0)
                 {
                     ShotSound.clip = (AudioClip)Resources.Load("GunSounds/M21Shooting");
                     reload = false;

@@ -65,6 +65,7 @@ public class MP5 : MonoBehaviour {
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -68,6 +68,7 @@ public class DE : MonoBehaviour
                     }
                     else
                     {
+                        reload = true;
                         ReloadGun();
                     }
                 }

@@ -64,12 +64,13 @@ public class RaidRemington : MonoBehaviour {
                             clip = clip - 1;
                         }
                     } else {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
                 break;
             } else {
-                if (reload & !ShotSound.isPlaying) {
+                if (reload & !ShotSound.isPlaying & clip > 0) {
                     ShotSound.clip = Resources.Load<AudioClip>("GunSounds/RemingtonShooting");
                     reload = false;
                 }

@@ -66,6 +66,7 @@ public class Remington : MonoBehaviour {
                     }
                     else
                     {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
@@ -73,7 +74,7 @@ public class Remington : MonoBehaviour {
             }
             else
             {
-                if (reload == true && ShotSound.isPlaying == false)
+                if (reload == true && ShotSound.isPlaying == false && clip > 0)
                 {
                     ShotSound.clip = Resources.Load<AudioClip>("GunSounds/RemingtonShooting");
                     reload = false;

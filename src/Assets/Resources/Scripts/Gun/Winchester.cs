@@ -78,12 +78,13 @@ public class Winchester : MonoBehaviour {
                         }
                     }
                     else {
+                        reload = true;
                         StartCoroutine(Wait());
                     }
                 }
                 break;
             }
-            else if (reload & !ShotSound.isPlaying)
+            else if (reload & !ShotSound.isPlaying & clip > 0)
             {
                 ShotSound.clip = Resources.Load("GunSounds/WinchesterShooting") as AudioClip;
                 reload = false;
@@ -104,7 +105,7 @@ public class Winchester : MonoBehaviour {
         }
         else if (Mathf.RoundToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4) > 0)
         {
-            clip = Mathf.RoundToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4);
+            clip = Mathf.CeilToInt(int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) / 4f);
             GameObject.Find("BulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text)).ToString();
             ShotSound.clip = Resources.Load("GunSounds/WinchesterReload") as AudioClip;
             gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;
