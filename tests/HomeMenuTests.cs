@@ -206,7 +206,8 @@ public class HomeMenuTests : GameTest
         Assert.Equal(new[] { "80", "110" }, Resources("Wood, Metal"));
         Assert.Equal(("Food", 0), (menu.resname.captionText.text, Days.stack));
 
-        Do("set ChangeMenu.resname Guns", "call ChangeMenu.ClearCountList", "set ChangeMenu.otherres Bullets", "call ChangeMenu.Ready4Change");
+        Do("set ChangeMenu.rescount 20", "set ChangeMenu.resname Guns", "call ChangeMenu.ClearCountList",
+            "set ChangeMenu.otherres Bullets", "call ChangeMenu.Ready4Change");
         Assert.Equal(new[] { "M21 lvl 3" }, menu.rescount.options.Select(o => o.text));
         Assert.Equal("99", menu.totalcount.text);
         menu.changebutton.onClick.Invoke();

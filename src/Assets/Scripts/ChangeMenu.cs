@@ -365,6 +365,7 @@ public class ChangeMenu : MonoBehaviour {
 					}
 				}
 				rescount.captionText.text = guns[0] + " ур. " + lvls[0];
+				rescount.value = 0;
 			} else {
 				rescount.captionText.text = string.Empty;
 			}
@@ -383,6 +384,7 @@ public class ChangeMenu : MonoBehaviour {
 					}
 				}
 				rescount.captionText.text = guns[0] + " lvl " + lvls[0];
+				rescount.value = 0;
 			} else {
 				rescount.captionText.text = string.Empty;
 			}
@@ -397,6 +399,7 @@ public class ChangeMenu : MonoBehaviour {
 			rescount.options.Add(new Dropdown.OptionData("200"));
 			rescount.options.Add(new Dropdown.OptionData("500"));
 			rescount.captionText.text = "5";
+			rescount.value = 0;
 		}
 		Ready4Change();
 	}
