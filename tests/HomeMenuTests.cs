@@ -316,6 +316,22 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
+    public void H22_ATimedRaidsReturningPartyFindsMedkits()
+    {
+        Rest();
+        Save.NonQuery("INSERT INTO Raidpeople VALUES ('Cy','AK47','3','2'),('Di','M16','3','3'),('Ed','MP5','3','4'),('Flo','AK47','3','5')");
+        var timer = Build.Obj("RaidTimer", null, typeof(RaidTimer)).GetComponent<RaidTimer>();
+        foreach (var f in typeof(RaidTimer).GetFields().Where(f => f.FieldType == typeof(Text))) f.SetValue(timer, Build.Text(f.Name, null, "0"));
+        (timer.slider, timer.sql, timer.locale, timer.dataload, timer.raidmenu) =
+            (Build.Widget<Slider>("slider", null), Find<SQL>(), Find<Translate3>(), Find<DataLoad>(), Find<RaidMenu>());
+        (timer.completecanv, timer.raidcanv, timer.mybullets, timer.mymeds, timer.koeff) = (Build.Canvas("done", false), Build.Canvas("raid", true), 100000, 1000, 1);
+        timer.gameObject.SetActive(true);
+        Do("wait 0.1", "call RaidTimer.SkipRaid");
+        Assert.True(timer.completecanv.enabled);
+        Assert.NotEqual("0", timer.fmeds.text);
+    }
+
+    [Fact]
     public void H23_RewardedVideoAddsSuppliesAfterTheNightBegins()
     {
         Rest(3, "Food='20', Water='20'", "UPDATE Progress set Value='0' WHERE Name='Prenight'");

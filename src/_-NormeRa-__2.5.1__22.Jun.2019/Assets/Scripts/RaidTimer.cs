@@ -296,7 +296,7 @@ public class RaidTimer : MonoBehaviour {
             for (int i = 0; i < peoplecount; i++) { // Setting bufferized resources as result of 'party' amount and resources ammount they can bring
 
                 bufbullets = bufbullets + koeff * Random.Range(10, 50);  // Randomizing bullets in-between 10 and 50
-                bufmeds = bufmeds + koeff * Random.Range(0, 1);          // Randomizing medkits in-between 0 and 1
+                bufmeds = bufmeds + koeff * Random.Range(0, 2);          // Randomizing medkits in-between 0 and 1
                 buffood = buffood + koeff * Random.Range(0, 2);          // Randomizing food in-between 0 and 2
                 bufwater = bufwater + koeff * Random.Range(0, 2);        // Randomizing water in-between 0 and 2
                 bufwood = bufwood + koeff * Random.Range(0, 6);          // Randomizing wood in-between 0 and 6
