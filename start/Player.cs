@@ -127,7 +127,8 @@ public class Player
     {
         var s = new System.Text.StringBuilder();
         s.AppendLine("Scene " + Engine.SceneIndex + " " + Engine.SceneName + "  (time " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s, x" + Time.timeScale + ")");
-        foreach (var canvas in Engine.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Canvas>().Where(c => c.enabled))
+        foreach (var canvas in Engine.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Canvas>()
+            .Where(c => c.enabled && (c.transform.parent == null || c.transform.parent.GetComponentInParent<Canvas>() == null)))
         {
             s.AppendLine("[" + canvas.name + "]");
             Shown(canvas.transform, s, 1);

@@ -1,4 +1,4 @@
-// Scene 0, the main menu: jobs M1 to M19, the screenshot key and the scrolling background.
+// Scene 0, the main menu: jobs M1 to M19, the screenshot key, the scrolling background and the start's show.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -241,5 +241,15 @@ public class MenuTests : GameTest
         Do("key k");
         var shot = Directory.GetFiles(Path.Combine(Application.dataPath, "screenshots")).Single();
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(shot).Take(4));
+    }
+
+    [Fact]
+    public void ShowListsANestedCanvasOnceInItsParentAndNotWhenItIsHidden()
+    {
+        Open(0);
+        Build.Text("label", Build.Canvas("Inner", true, Menu.main.transform).transform, "hi");
+        Assert.Equal(2, Player.ShowScene().Split("label: \"hi\"").Length);
+        Menu.main.enabled = false;
+        Assert.DoesNotContain("label", Player.ShowScene());
     }
 }
