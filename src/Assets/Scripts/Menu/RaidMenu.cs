@@ -221,7 +221,6 @@ public class RaidMenu : MonoBehaviour {
 
 	public void MakeRaidChoose(){
 		GameObject.Find ("Main Camera").GetComponent<InGameUI> ().click.Play ();
-		sql.NonQuery ("DELETE FROM Raidpeople");
 		raiditems = GameObject.FindGameObjectsWithTag ("Raiditem2");
 		int count=0, actions_temp=0;
 		for (int a = 0; a < raiditems.Length; a++) {
@@ -235,6 +234,7 @@ public class RaidMenu : MonoBehaviour {
 			actions_temp = actions - 1;
 		}
 		if (count <= actions_temp) {
+			sql.NonQuery ("DELETE FROM Raidpeople");
 			for (int a = 0; a < raiditems.Length; a++) {
 				if (raiditems [a].GetComponent<Raiditem2> ().survcheck.isOn) {
 					sql.NonQuery ("INSERT INTO Raidpeople SELECT * FROM People WHERE Name='" + SqlText (raiditems [a].GetComponent<Raiditem2> ().gunowner.text) + "'");
