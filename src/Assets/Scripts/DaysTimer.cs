@@ -343,7 +343,7 @@ public class DaysTimer : MonoBehaviour {
 		switch (tempevent) {
 		case 0:
 			if (peoplecount > 1) {
-				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount + 1)) - 1), 1) [0];
+				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 					if (locale.lang == "RU") {
 						eventtext = eventname + " пошел по нужде и обнаружил ящик энергетиков.\r\nСвободные люди: +" + peoplecount;
 					} else {
@@ -637,7 +637,7 @@ public class DaysTimer : MonoBehaviour {
 		case 4:
 			if (peoplecount > 1) {
 				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
-				foundgun = UnityEngine.Random.Range (0, 12);
+				foundgun = UnityEngine.Random.Range (0, 13);
 				foundgunlvl = UnityEngine.Random.Range (1, (gamelvl + 3));
 					if(locale.lang == "RU"){
 						eventtext = eventname+" нашел кое-что под кроватью.\r\n"+"+ "+FoundGunsArray[foundgun]+" "+locale.langdata[40]+" "+foundgunlvl.ToString();
@@ -652,7 +652,7 @@ public class DaysTimer : MonoBehaviour {
 		case 5:
 			if (peoplecount > 1) {
 				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
-				foundgun = UnityEngine.Random.Range (0, 12);
+				foundgun = UnityEngine.Random.Range (0, 13);
 				foundgunlvl = UnityEngine.Random.Range (1, (gamelvl + 3));
 					if (locale.lang == "RU") {
 						eventtext = eventname + " решил покопаться в старых вещах хижины. Он нашел:\r\n" + FoundGunsArray [foundgun] + " " + locale.langdata [40] + " " + foundgunlvl.ToString ();
@@ -678,6 +678,7 @@ public class DaysTimer : MonoBehaviour {
 				sql.NonQuery ("UPDATE Progress set Value='" + GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead.ToString () + "' WHERE Name='Dead'");
 				gameObject.GetComponent<DataLoad> ().ReloadPeople ();
 				actions = actions - 1;
+				sql.NonQuery ("UPDATE Progress set Value='" + actions.ToString () + "' WHERE Name='Actions'");
 				GameObject.Find ("Main Camera").GetComponent<DataLoad> ().BrainsCount ();
 			} else {
 				eventcan = false;
@@ -688,7 +689,7 @@ public class DaysTimer : MonoBehaviour {
 				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				eventname2 = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				while (eventname == eventname2) {
-					eventname2 = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount + 1)) - 1), 1) [0];
+					eventname2 = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
 				}
 					if (locale.lang == "RU") {
 						eventtext = eventname + " скрывал, что был укушен. Когда мы его пристрелили, " + eventname2 + " уже был съеден.\r\nЛюди: -2";
@@ -703,6 +704,7 @@ public class DaysTimer : MonoBehaviour {
 				sql.NonQuery ("UPDATE Progress set Value='" + GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead.ToString () + "' WHERE Name='Dead'");
 				gameObject.GetComponent<DataLoad> ().ReloadPeople ();
 				actions = actions - 2;
+				sql.NonQuery ("UPDATE Progress set Value='" + actions.ToString () + "' WHERE Name='Actions'");
 				GameObject.Find ("Main Camera").GetComponent<DataLoad> ().BrainsCount ();
 			} else {
 				eventcan = false;
@@ -727,6 +729,7 @@ public class DaysTimer : MonoBehaviour {
 				gameObject.GetComponent<DataLoad> ().WriteRes ();
 				gameObject.GetComponent<DataLoad> ().ReloadPeople ();
 				actions = actions - 1;
+				sql.NonQuery ("UPDATE Progress set Value='" + actions.ToString () + "' WHERE Name='Actions'");
 				GameObject.Find ("Main Camera").GetComponent<DataLoad> ().BrainsCount ();
 			} else {
 				eventcan = false;
