@@ -584,7 +584,7 @@ public class InGameUI : MonoBehaviour {
 		mcheck = !mcheck;
 		} else {
 			this.gameObject.GetComponent<SQL>().UpdateDB("Settings", "Music", "1");
-			this.gameObject.GetComponent<AudioListener>().enabled = true;
+			this.gameObject.GetComponent<AudioListener>().enabled = scheck;
 			this.gameObject.GetComponent<AudioSource>().Play();
 			musictext.text = (langdata[8] + ": " + langdata[9]);
 			mcheck = !mcheck;
@@ -640,6 +640,11 @@ public class InGameUI : MonoBehaviour {
 		}
 
 		survcontent.offsetMax = new Vector2 (0, 0);
+		survtiles = GameObject.FindGameObjectsWithTag ("Survtile");
+		for (var i = 0 ; i< survtiles.Length ; i++)
+		{
+			Destroy(survtiles[i]);
+		}
 
 		string[] tempList = null;
 		tempList = this.gameObject.GetComponent<SQL> ().Query ("SELECT * from Player", 6);
@@ -822,9 +827,9 @@ public class InGameUI : MonoBehaviour {
 			return true;
 		} else if (InternetStatus () == true && Advertisement.isInitialized == false) {
 			Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID");
-			return true;
+			return false;
 		} else if (InternetStatus () == true && Advertisement.isInitialized == true) {
-			return true;
+			return false;
 		}
 		return false;
 	}
