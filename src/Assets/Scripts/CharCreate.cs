@@ -130,9 +130,9 @@ public class CharCreate : MonoBehaviour {
 	public void RandomData() {
 		click.Play();
 		namefield.text = names.NamesArray[UnityEngine.Random.Range(0,1218)];
-		headID = Random.Range(1,50);
-		bodyID = Random.Range(1,50);
-		legsID = Random.Range(1,50);
+		headID = Random.Range(1,51);
+		bodyID = Random.Range(1,51);
+		legsID = Random.Range(1,51);
 		Head.sprite = Resources.Load<Sprite> ("Characters/People/" + headID + "/Head");
 		Body.sprite = Resources.Load<Sprite> ("Characters/People/" + bodyID + "/Body");
 		Arm1.sprite = Resources.Load<Sprite> ("Characters/People/" + bodyID + "/Arm-1");
