@@ -26,7 +26,9 @@ public class HiResScreenShots : MonoBehaviour {
       Destroy(rt);
 
       byte[] bytes = screenShot.EncodeToPNG();
+      Destroy(screenShot);
       string filename = ScreenShotName(resWidth, resHeight);
+      System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filename));
       System.IO.File.WriteAllBytes(filename, bytes);
       Debug.Log(string.Format("Took screenshot to: {0}", filename));
     }
