@@ -167,6 +167,7 @@ public class Player
             string text;
             if (v is Object o) text = !o ? "none" : Value(o);
             else if (v is string || v is ValueType) text = Convert.ToString(v, CultureInfo.InvariantCulture);
+            else if (v == null && (typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(string))) text = "none";
             else continue;
             s.AppendLine("  " + f.Name + " = " + text);
         }
