@@ -1,5 +1,5 @@
 // Scene 2, the rest phase's menus: build (H9-H14), survivors and their guns (H15, H16), trade (H17, H18), gun
-// upgrades (H19, H20), the raid planner (H21), the rewarded video (H23), pause, menu and quit (H25-H27).
+// upgrades (H19, H20), the raid planner (H21) and timer (H22), the rewarded video (H23), pause, menu and quit (H25-H27).
 using System;
 using System.Linq;
 using UnityEngine;
