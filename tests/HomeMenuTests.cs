@@ -1,5 +1,5 @@
 // Scene 2, the rest phase's menus: build (H9-H14), survivors and their guns (H15, H16), trade (H17, H18), gun
-// upgrades (H19, H20), the raid planner (H21), the rewarded video (H23), pause, menu and quit (H25-H27).
+// upgrades (H19, H20), the raid planner (H21) and timer (H22), the rewarded video (H23), pause, menu and quit (H25-H27).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -206,7 +206,8 @@ public class HomeMenuTests : GameTest
         Assert.Equal(new[] { "80", "110" }, Resources("Wood, Metal"));
         Assert.Equal(("Food", 0), (menu.resname.captionText.text, Days.stack));
 
-        Do("set ChangeMenu.resname Guns", "call ChangeMenu.ClearCountList", "set ChangeMenu.otherres Bullets", "call ChangeMenu.Ready4Change");
+        Do("set ChangeMenu.rescount 20", "set ChangeMenu.resname Guns", "call ChangeMenu.ClearCountList",
+            "set ChangeMenu.otherres Bullets", "call ChangeMenu.Ready4Change");
         Assert.Equal(new[] { "M21 lvl 3" }, menu.rescount.options.Select(o => o.text));
         Assert.Equal("99", menu.totalcount.text);
         menu.changebutton.onClick.Invoke();
@@ -312,6 +313,22 @@ public class HomeMenuTests : GameTest
         Assert.Equal("You cannot go to the raid till you complete all your tasks", Warning);
         Assert.Equal(("Scene1", "2"), (Engine.SceneName, Save.Query("SELECT COUNT(*) FROM People", 1)[0]));
         Assert.Equal(("2", "200"), (Value("Progress", "Raidtime"), Resources("Bullets")[0]));
+    }
+
+    [Fact]
+    public void H22_ATimedRaidsReturningPartyFindsMedkits()
+    {
+        Rest();
+        Save.NonQuery("INSERT INTO Raidpeople VALUES ('Cy','AK47','3','2'),('Di','M16','3','3'),('Ed','MP5','3','4'),('Flo','AK47','3','5')");
+        var timer = Build.Obj("RaidTimer", null, typeof(RaidTimer)).GetComponent<RaidTimer>();
+        foreach (var f in typeof(RaidTimer).GetFields().Where(f => f.FieldType == typeof(Text))) f.SetValue(timer, Build.Text(f.Name, null, "0"));
+        (timer.slider, timer.sql, timer.locale, timer.dataload, timer.raidmenu) =
+            (Build.Widget<Slider>("slider", null), Find<SQL>(), Find<Translate3>(), Find<DataLoad>(), Find<RaidMenu>());
+        (timer.completecanv, timer.raidcanv, timer.mybullets, timer.mymeds, timer.koeff) = (Build.Canvas("done", false), Build.Canvas("raid", true), 100000, 1000, 1);
+        timer.gameObject.SetActive(true);
+        Do("wait 0.1", "call RaidTimer.SkipRaid");
+        Assert.True(timer.completecanv.enabled);
+        Assert.NotEqual("0", timer.fmeds.text);
     }
 
     [Fact]
