@@ -65,5 +65,13 @@ public abstract class GameTest : IDisposable
         Assert.EndsWith("Shooting", gun.GetComponent<AudioSource>().clip.name);
     }
 
+    // The guns in the home and the raid see targets on their left within their distance (and those past them); the
+    // hero's not those within `blind` of him.
+    protected static Func<bool> InSight(MonoBehaviour gun, float blind = float.NegativeInfinity)
+    {
+        float x = gun.transform.position.x;
+        return () => GameObject.FindGameObjectsWithTag("Enemy").Any(z => z.transform.position.x >= x - (float)gun.GetType().GetField("distance").GetValue(gun) && z.transform.position.x < x - blind);
+    }
+
     static int Reload(MonoBehaviour gun) { return (int)gun.GetType().GetField("clipsize").GetValue(gun) * (Regex.IsMatch(gun.GetType().Name, "Ithaca|Mossberg|Winchester") ? 4 : 1); }
 }

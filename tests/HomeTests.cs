@@ -189,10 +189,7 @@ public class HomeTests : GameTest
         Open(2);
         var type = typeof(DataLoad).Assembly.GetType(gun);
         var shooter = (MonoBehaviour)Tagged(hero ? "Player" : "Surv")[0].GetComponent(type);
-        float x = shooter.transform.position.x;
-        // The guns see zombies on their left within their distance; the hero's not those within 150 of him.
-        Func<bool> sight = () => Tagged("Enemy").Any(z => z.transform.position.x >= x - (float)type.GetField("distance").GetValue(shooter) && (!hero || z.transform.position.x < x - 150));
-        EmptyGunReloadsOnceWhenBulletsCome(sight, shooter, GameObject.Find("BulletsCount").GetComponent<Text>(), hero ? new MonoBehaviour[0] : new[] { Find<PDragunov>() });
+        EmptyGunReloadsOnceWhenBulletsCome(hero ? InSight(shooter, 150) : InSight(shooter), shooter, GameObject.Find("BulletsCount").GetComponent<Text>(), hero ? new MonoBehaviour[0] : new[] { Find<PDragunov>() });
     }
 
     [Fact]

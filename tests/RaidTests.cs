@@ -119,9 +119,7 @@ public class RaidTests : GameTest
         Arrive("Ann:" + gun + ":16", bullets: 0, meds: 1000, beds: 0, day: 60);
         Search("unknownr");
         var shooter = (MonoBehaviour)GameObject.FindGameObjectWithTag("Surv").GetComponent(typeof(NewRaid).Assembly.GetType("Raid" + gun));
-        float x = shooter.transform.position.x;
-        Func<bool> sight = () => GameObject.FindGameObjectsWithTag("Enemy").Any(z => z.transform.position.x >= x - (float)shooter.GetType().GetField("distance").GetValue(shooter));
-        EmptyGunReloadsOnceWhenBulletsCome(sight, shooter, Raid.raidbulletstext);
+        EmptyGunReloadsOnceWhenBulletsCome(InSight(shooter), shooter, Raid.raidbulletstext);
     }
 
     [Fact]
