@@ -61,7 +61,7 @@ public static class HomeMenus
     static readonly string[] Costs = { "wood 12, metal 4", "wood 6, metal 14", "food 2, metal 4", "wood 2, metal 3", "wood 36, metal 4",
         "stone 36, metal 4", "wood 4, metal 36", "wood 3, metal 12", "wood 6, metal 24", "wood 8, metal 48", "wood 6, metal 25", "wood 10, metal 50" };
 
-    // H9-H14: BuildMenu on BuildingCanvas, a scroll of twelve items, each with its Build button and Timer slider.
+    // BuildMenu on BuildingCanvas, a scroll of twelve items, each with its Build button and Timer slider.
     static void BuildingMenu(InGameUI ui, Translate3 tr)
     {
         var menu = ui.build.gameObject.AddComponent<BuildMenu>();
@@ -81,7 +81,7 @@ public static class HomeMenus
         }
     }
 
-    // H17, H18: ChangeMenu with its three dropdowns, the exchange button and the ChangeTimer slider.
+    // ChangeMenu with its three dropdowns, the exchange button and the ChangeTimer slider.
     static void TradeMenu(InGameUI ui, Translate3 tr)
     {
         ui.change = Canvas("ChangeCanvas", false);
@@ -110,7 +110,7 @@ public static class HomeMenus
         }
     }
 
-    // H19, H20: GunsMenu on GunsCanvas: the gun chosen, its figures now and next, the cost and the GunsTimer slider.
+    // GunsMenu on GunsCanvas: the gun chosen, its figures now and next, the cost and the GunsTimer slider.
     static void UpgradeMenu(InGameUI ui, Translate3 tr)
     {
         var menu = ui.guns.gameObject.AddComponent<GunsMenu>();
@@ -132,7 +132,7 @@ public static class HomeMenus
         menu.gunsslider = ui.gunsslider = TimerSlider<GunsTimer>("gunsslider", parent).gameObject;
     }
 
-    // H15, H16: the survivors' tiles (SurvsMenu, tag Survtile) and ChangeGun on ChangeGunCanvas with its gun items.
+    // The survivors' tiles (SurvsMenu, tag Survtile) and ChangeGun on ChangeGunCanvas with its gun items.
     static void Survivors(InGameUI ui, Translate3 tr)
     {
         ui.survs = Canvas("SurvivorsCanvas", false);
@@ -167,7 +167,7 @@ public static class HomeMenus
         });
     }
 
-    // H21: RaidMenu on RaidCanvas: bullets and medkits with their PlusMinus buttons, the hours, the party list
+    // RaidMenu on RaidCanvas: bullets and medkits with their PlusMinus buttons, the hours, the party list
     // (Raiditem1) and the party chooser (Raiditem2 with its toggle).
     static void RaidPlanner(InGameUI ui, Translate3 tr)
     {
@@ -218,7 +218,7 @@ public static class HomeMenus
         return item;
     }
 
-    // H23, H25-H27: pause with the music and sound switches, quit, the rewarded video's question and its supplies.
+    // Pause with the music and sound switches, quit, the rewarded video's question and its supplies.
     static void PauseAndAward(InGameUI ui, Translate3 tr)
     {
         ui.pause = Canvas("PauseCanvas", false);

@@ -1,4 +1,4 @@
-// Scene 8, the battle on the way home: jobs B1 to B7, and the exchange, fight and result rules they rest on.
+// Scene 8, the battle on the way home: its jobs, and the exchange, fight and result rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -36,7 +36,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B1_SetUpThePartyTheEnemiesAndTheirMood()
+    public void SetUpThePartyTheEnemiesAndTheirMood()
     {
         Raid(7, 300, 10, "Ann AK47 3", "Bob Dragunov 2");
         var party = Tagged("Surv").Select(s => s.GetComponent<BattleSurvScript>()).ToList();
@@ -68,7 +68,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B2_ExchangeWithFriendsAcceptedDeclinedOrUnaffordable()
+    public void ExchangeWithFriendsAcceptedDeclinedOrUnaffordable()
     {
         Raid(1, 300, 10, "Ann AK47 3", "Bob Dragunov 2");
         Do("call BattleScript.LoadChange");
@@ -114,7 +114,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B3_PayTheMaraudersAndGoHome()
+    public void PayTheMaraudersAndGoHome()
     {
         Raid(7, 300, 10, "Ann AK47 3", "Bob Dragunov 2");
         int bullets = int.Parse(Battle.requestbullets.text), meds = int.Parse(Battle.requestmeds.text);
@@ -126,7 +126,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B4_AttackStartsTheClockAndBothSidesShoot()
+    public void AttackStartsTheClockAndBothSidesShoot()
     {
         Raid(7, 300, 10, "Ann AK47 3", "Bob Dragunov 2");
         Do("call BattleScript.StartFight");
@@ -140,7 +140,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B5_TheFightSpendsBulletsAndMedkitsAndTheFallenLeaveTheSaveOrBecomeLoot()
+    public void TheFightSpendsBulletsAndMedkitsAndTheFallenLeaveTheSaveOrBecomeLoot()
     {
         Raid(45, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         int enemies = Tagged("Enemy").Length, ebullets = int.Parse(Battle.enemybulletstext.text);
@@ -175,7 +175,7 @@ public class BattleTests : GameTest
     [InlineData("BattleIthaca")]
     [InlineData("BattleMossberg")]
     [InlineData("EnemyM21")]
-    public void B5_AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
+    public void AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
     {
         bool enemy = gun.StartsWith("Enemy");
         Raid(enemy ? 71 : 29, enemy ? 2 : 0, 3000, "Ann " + (enemy ? "Ithaca" : gun.Substring(6)) + " 1");
@@ -186,7 +186,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B6_WinTakesTheEnemysBulletsMedsAndGuns()
+    public void WinTakesTheEnemysBulletsMedsAndGuns()
     {
         Raid(1, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         Fight();
@@ -202,7 +202,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B6_LoseLosesThePartysGunsBulletsAndMeds()
+    public void LoseLosesThePartysGunsBulletsAndMeds()
     {
         Raid(3, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         Fight();
@@ -214,7 +214,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B6_DrawWhenBothSidesRunDryStopsTheClock()
+    public void DrawWhenBothSidesRunDryStopsTheClock()
     {
         Raid(2, 0, 3000, "Ann Makarov 1");
         Fight();
@@ -228,7 +228,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void B7_GoHomeThroughTheLoadingScene()
+    public void GoHomeThroughTheLoadingScene()
     {
         Raid(17, 200, 30, "Ann AK47 3", "Bob Dragunov 2");
         Fight();

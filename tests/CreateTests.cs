@@ -1,4 +1,4 @@
-// Scene 1, character creation (C1 to C5), the loading scenes (L1) and the save's rules.
+// Scene 1, character creation, the loading scenes and the save's rules.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -9,7 +9,7 @@ public class CreateTests : GameTest
     CharCreate Creation { get { return Find<CharCreate>(); } }
 
     [Fact]
-    public void C1_LooksCycleBothWays()
+    public void LooksCycleBothWays()
     {
         Open(1);
         for (int i = 0; i < 5; i++) Do("call CharCreate.UpRight");
@@ -19,7 +19,7 @@ public class CreateTests : GameTest
     }
 
     [Fact]
-    public void C2_RandomNameAndLooks()
+    public void RandomNameAndLooks()
     {
         Open(1);
         Do("call CharCreate.RandomData");
@@ -28,7 +28,7 @@ public class CreateTests : GameTest
     }
 
     [Fact]
-    public void C3_StartNeedsANameThenWritesTheHeroAndHisGun()
+    public void StartNeedsANameThenWritesTheHeroAndHisGun()
     {
         Open(1);
         Do("call CharCreate.StartGame");
@@ -43,7 +43,7 @@ public class CreateTests : GameTest
     }
 
     [Fact]
-    public void C4_BackToTheMenuByButtonAndEscape()
+    public void BackToTheMenuByButtonAndEscape()
     {
         Open(1);
         Do("call CharCreate.BacktoMenu");
@@ -54,7 +54,7 @@ public class CreateTests : GameTest
     }
 
     [Fact]
-    public void C5_LabelsInTheSavedLanguage()
+    public void LabelsInTheSavedLanguage()
     {
         Open(0);
         Open(1);
@@ -69,7 +69,7 @@ public class CreateTests : GameTest
     [InlineData(4, "Raid")]
     [InlineData(6, "MainMenu")]
     [InlineData(7, "Battle")]
-    public void L1_LoadingCountsToAHundredThenOpensItsTarget(int scene, string target)
+    public void LoadingCountsToAHundredThenOpensItsTarget(int scene, string target)
     {
         foreach (var k in new[] { "bullets", "meds", "raidtime", "day", "beds" }) SetPref(k, 1);
         Open(scene);

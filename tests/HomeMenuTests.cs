@@ -1,5 +1,5 @@
-// Scene 2, the rest phase's menus: build (H9-H14), survivors and their guns (H15, H16), trade (H17, H18), gun
-// upgrades (H19, H20), the raid planner (H21) and timer (H22), the rewarded video (H23), pause, menu and quit (H25-H27).
+// Scene 2, the rest phase's menus: build, survivors and their guns, trade, gun upgrades, the raid planner and timer,
+// the rewarded video, pause, menu and quit.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -36,7 +36,7 @@ public class HomeMenuTests : GameTest
     T[] Tiles<T>(string tag) { return GameObject.FindGameObjectsWithTag(tag).Select(g => g.GetComponent<T>()).ToArray(); }
 
     [Fact]
-    public void H9_BuildMenuCountsWhatStandsAndOpensWhatIsAffordableWithAFreePerson()
+    public void BuildMenuCountsWhatStandsAndOpensWhatIsAffordableWithAFreePerson()
     {
         Rest(2, "Wood='10', Metal='10', Food='10'", "UPDATE Buildings set SingleBed='2', AnimalTrap='1'");
         Do("call InGameUI.BuildOpen");
@@ -55,7 +55,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H10_BedToolsTrapAndFilterTakeCostAndPersonRunTheirTimersAndComplete()
+    public void BedToolsTrapAndFilterTakeCostAndPersonRunTheirTimersAndComplete()
     {
         Rest(5);
         Do("call InGameUI.BuildOpen", "call InGameUI.Build1Button", "call InGameUI.Build2Button", "call InGameUI.Build3Button", "call InGameUI.Build4Button");
@@ -79,7 +79,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H11_BarricadesAreSetInTheSaveAndTheScene()
+    public void BarricadesAreSetInTheSaveAndTheScene()
     {
         Rest(3, "Wood='100', Metal='100', Stone='100'");
         foreach (var (button, type, health) in new[] { ("Build6Button", "Stone", 1200), ("Build7Button", "Iron", 1800), ("Build5Button", "Wood", 600) })
@@ -94,7 +94,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H12_SpikesAndTheSawAreSetInTheSaveAndTheScene()
+    public void SpikesAndTheSawAreSetInTheSaveAndTheScene()
     {
         Rest(3, "Wood='100', Metal='100'");
         foreach (var (button, type, health) in new[] { ("Build9Button", "2", 1200), ("Build10Button", "3", 1800), ("Build8Button", "1", 600) })
@@ -108,7 +108,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H13_BulletsNeedTheCraftingToolsThenAdd50And100()
+    public void BulletsNeedTheCraftingToolsThenAdd50And100()
     {
         Rest(4);
         Do("call InGameUI.Build11Button");
@@ -123,7 +123,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H14_H18_H20_AnAdFinishesABuildATradeOrAnUpgradeAtOnceButPremiumPlayersSeeNone()
+    public void AnAdFinishesABuildATradeOrAnUpgradeAtOnceButPremiumPlayersSeeNone()
     {
         Rest();
         Assert.Throws<ArgumentException>(() => Do("set InGameUI.premium true"));
@@ -151,7 +151,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H15_SurvivorsListTheHeroThenEachSurvivor()
+    public void SurvivorsListTheHeroThenEachSurvivor()
     {
         Rest();
         Do("call InGameUI.SurvsOpen");
@@ -164,7 +164,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H16_GunsSwapBetweenSurvivorsAndTheHeroWhoTakesOnlySniperRifles()
+    public void GunsSwapBetweenSurvivorsAndTheHeroWhoTakesOnlySniperRifles()
     {
         Rest();
         Do("call InGameUI.SurvsOpen", "call SurvsMenu.ChangeGun");
@@ -190,7 +190,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H17_TradeAResourceThenASpareGunThroughTheTimer()
+    public void TradeAResourceThenASpareGunThroughTheTimer()
     {
         Rest(3, "Wood='100', Metal='100', Bullets='200'");
         var menu = Find<ChangeMenu>();
@@ -237,7 +237,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H19_UpgradeShowsTheGunNowAndNextItsCostAndRaisesItsLevel()
+    public void UpgradeShowsTheGunNowAndNextItsCostAndRaisesItsLevel()
     {
         Rest();
         var guns = Find<GunsMenu>();
@@ -259,7 +259,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H21_RaidPlannedWithSuppliesHoursAndPartyThenStarted()
+    public void RaidPlannedWithSuppliesHoursAndPartyThenStarted()
     {
         Rest(3, "Bullets='200', Med='10'");
         var raid = Find<RaidMenu>();
@@ -316,7 +316,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H22_ATimedRaidsReturningPartyFindsMedkits()
+    public void ATimedRaidsReturningPartyFindsMedkits()
     {
         Rest();
         Save.NonQuery("INSERT INTO Raidpeople VALUES ('Cy','AK47','3','2'),('Di','M16','3','3'),('Ed','MP5','3','4'),('Flo','AK47','3','5')");
@@ -332,7 +332,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H23_RewardedVideoAddsSuppliesAfterTheNightBegins()
+    public void RewardedVideoAddsSuppliesAfterTheNightBegins()
     {
         Rest(3, "Food='20', Water='20'", "UPDATE Progress set Value='0' WHERE Name='Prenight'");
         Assert.True(UI.awardbutton.activeSelf);
@@ -353,7 +353,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H25_PauseSwitchesMusicAndSoundAndTheSaveKeepsThem()
+    public void PauseSwitchesMusicAndSoundAndTheSaveKeepsThem()
     {
         Rest();
         Do("key Escape");
@@ -373,7 +373,7 @@ public class HomeMenuTests : GameTest
     }
 
     [Fact]
-    public void H26_H27_BackToTheMenuAndQuit()
+    public void BackToTheMenuAndQuit()
     {
         Rest();
         Do("key Escape", "call InGameUI.MainMenu");

@@ -1,5 +1,5 @@
-// Scene 2, the home base: entering it (H1), the wave (H2, H3), the rest phase (H4 to H8), the speed (H24) and the
-// game's end (H28 to H30). Each test writes a save as the game leaves it, opens the base and plays.
+// Scene 2, the home base: entering it, the wave, the rest phase, the speed and the game's end. Each test writes a
+// save as the game leaves it, opens the base and plays.
 using System;
 using System.IO;
 using System.Linq;
@@ -59,7 +59,7 @@ public class HomeTests : GameTest
     bool WaveCleared() { return Days.enabled && Tagged("Enemy").Length == 0 && Days.skipbutton.gameObject.activeSelf; }
 
     [Fact]
-    public void H1_NewGameStartsTheFirstWave()
+    public void NewGameStartsTheFirstWave()
     {
         Open(0);
         Do("call MainMenu.Play", "set CharCreate.namefield Ann", "call CharCreate.StartGame", "wait 2");
@@ -79,7 +79,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H1_ClearedWaveOpensInTheRestPhaseWithTheSavedBase()
+    public void ClearedWaveOpensInTheRestPhaseWithTheSavedBase()
     {
         Saved("M21", 4, true, "Ann:AK47", "Bob:Glock");
         Save.NonQuery("UPDATE People set Lvl='3' WHERE Name='Ann'");
@@ -107,7 +107,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H1_PartyBackFromARaidJoinsTheBase()
+    public void PartyBackFromARaidJoinsTheBase()
     {
         Saved("Dragunov", 2, true, "Ann:AK47");
         Save.NonQuery("INSERT INTO Raidpeople VALUES ('Bob','MP5','2','9')");
@@ -127,7 +127,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H1_AStalePartyIsDroppedNotCountedTwice()
+    public void AStalePartyIsDroppedNotCountedTwice()
     {
         Saved("Dragunov", 2, true, "Ann:AK47");
         Save.NonQuery("INSERT INTO Raidpeople VALUES ('Ann','AK47','1','7')");
@@ -143,7 +143,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H2_GunsFireSpendBulletsAndKillsDropLoot()
+    public void GunsFireSpendBulletsAndKillsDropLoot()
     {
         Saved("M21", 1, false, "Ann:Remington");
         Open(2);
@@ -178,7 +178,7 @@ public class HomeTests : GameTest
     [InlineData("Dragunov")]
     [InlineData("DE")]
     [InlineData("PDragunov")]
-    public void H2_AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
+    public void AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
     {
         bool hero = gun.StartsWith("P");
         if (hero) Saved(gun.Substring(1), 10, false);
@@ -193,7 +193,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H2_ZombiesBiteTheDefencesAndThePeopleAndThePinsHurtThem()
+    public void ZombiesBiteTheDefencesAndThePeopleAndThePinsHurtThem()
     {
         Saved("Remington", 10, false, "Ann:Ithaca");
         Save.NonQuery("UPDATE Resources set Bullets='0', Med='1'");
@@ -224,7 +224,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H3_AZombieAtTrackEndsTheGame()
+    public void AZombieAtTrackEndsTheGame()
     {
         Saved("Remington", 1, false);
         Save.NonQuery("UPDATE Resources set Bullets='0'");
@@ -240,7 +240,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H4_TheClearedWaveStartsTheRestPhase()
+    public void TheClearedWaveStartsTheRestPhase()
     {
         Saved("Dragunov", 1, false, "Ann:AK47");
         Save.NonQuery("UPDATE Buildings set SingleBed='1', AnimalTrap='5', WaterFilter='5'");
@@ -275,7 +275,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H4_HungerAndThirstCostPeopleWithAPopup()
+    public void HungerAndThirstCostPeopleWithAPopup()
     {
         JustCleared("Ann:AK47", "Bob:Glock", "Cid:DE");
         Save.NonQuery("UPDATE Resources set Food='0', Water='0'");
@@ -301,7 +301,7 @@ public class HomeTests : GameTest
     [Theory]
     [InlineData("Food", 62)]
     [InlineData("Water", 63)]
-    public void H4_TheLastOnesHungerOrThirstEndsTheGame(string starved, int reason)
+    public void TheLastOnesHungerOrThirstEndsTheGame(string starved, int reason)
     {
         JustCleared();
         Save.NonQuery("UPDATE Resources set " + starved + "='0'");
@@ -315,7 +315,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H5_RandomEventsShowTheirPopup()
+    public void RandomEventsShowTheirPopup()
     {
         Saved("Dragunov", 9, true, "Ann:AK47", "Bob:Glock", "Cid:DE");
         Open(2);
@@ -338,7 +338,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H5_AfterARaidsReturnTheBittenEventDeletesThePersonItNames()
+    public void AfterARaidsReturnTheBittenEventDeletesThePersonItNames()
     {
         Saved("Dragunov", 9, false, "Ann:AK47", "Bob:Glock", "Cid:DE");
         Save.NonQuery("UPDATE Progress set Value='1' WHERE Name='Completed'");
@@ -358,7 +358,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H6_TheCountdownEndsInTheNextWave()
+    public void TheCountdownEndsInTheNextWave()
     {
         Saved("Dragunov", 2, true, "Ann:AK47");
         Open(2);
@@ -381,7 +381,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H7_SkipToTheNextWaveUnlessATaskRuns()
+    public void SkipToTheNextWaveUnlessATaskRuns()
     {
         Saved("Dragunov", 1, true);
         Open(2);
@@ -403,7 +403,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H8_PopupsClose()
+    public void PopupsClose()
     {
         JustCleared("Ann:AK47", "Bob:Glock", "Cid:DE");
         Save.NonQuery("UPDATE Resources set Food='0'");
@@ -428,7 +428,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H24_SpeedTwiceFourTimesAndBack()
+    public void SpeedTwiceFourTimesAndBack()
     {
         Saved();
         Open(2);
@@ -462,7 +462,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H28_GameOverScoresRecordsAndResets()
+    public void GameOverScoresRecordsAndResets()
     {
         LoseOnDay3();
         int killed = Load.killed, dead = Load.dead, score = 3 * killed - 3 * dead;
@@ -482,7 +482,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H28_ALowerScoreIsNoHighScore()
+    public void ALowerScoreIsNoHighScore()
     {
         Open(0);
         Save.NonQuery("INSERT INTO Records VALUES ('Best','2','9','900','0','8100')");
@@ -493,7 +493,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H29_H30_ShareTheScoreThenBackToTheMenu()
+    public void ShareTheScoreThenBackToTheMenu()
     {
         LoseOnDay3();
         int score = 3 * Load.killed - 3 * Load.dead;

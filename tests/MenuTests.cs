@@ -1,4 +1,4 @@
-// Scene 0, the main menu: jobs M1 to M19, the screenshot key, the scrolling background and the start's show.
+// Scene 0, the main menu: its jobs, the screenshot key, the scrolling background and the start's show.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,7 +11,7 @@ public class MenuTests : GameTest
     MainMenu Menu { get { return Find<MainMenu>(); } }
 
     [Fact]
-    public void M1_PlayGoesToCreationWithoutACharacterElseToLoading()
+    public void PlayGoesToCreationWithoutACharacterElseToLoading()
     {
         Open(0);
         Do("call MainMenu.Play");
@@ -24,7 +24,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M2_QuitDialogByButtonAndEscape()
+    public void QuitDialogByButtonAndEscape()
     {
         Open(0);
         Do("call MainMenu.Quit");
@@ -39,7 +39,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M3_M6_SettingsAreKeptInTheSaveAndShownAgain()
+    public void SettingsAreKeptInTheSaveAndShownAgain()
     {
         Open(0);
         Do("call MainMenu.Settings");
@@ -56,7 +56,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M7_TrackPreviewSwapsPlayAndStop()
+    public void TrackPreviewSwapsPlayAndStop()
     {
         Open(0);
         Do("call MainMenu.Settings", "call MainMenu.ForestPlay");
@@ -72,7 +72,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M8_LanguageIsDetectedThenSwitched()
+    public void LanguageIsDetectedThenSwitched()
     {
         Application.systemLanguage = SystemLanguage.Russian;
         Open(0);
@@ -94,7 +94,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M9_ResetProgress()
+    public void ResetProgress()
     {
         Open(0);
         Save.NonQuery("UPDATE Resources set Bullets='3', Food='1'");
@@ -112,7 +112,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M10_LocalLeaderboardBestFirstAndClosing()
+    public void LocalLeaderboardBestFirstAndClosing()
     {
         Open(0);
         Save.NonQuery("INSERT INTO Records VALUES ('Low','3','2','5','1','8'),('High','7','10','90','2','880'),('Mid','5','4','30','0','120')");
@@ -127,7 +127,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M11_M12_GlobalBoardAndAchievementsAnswerNotSignedIn()
+    public void GlobalBoardAndAchievementsAnswerNotSignedIn()
     {
         Open(0);
         Save.NonQuery("INSERT INTO Records VALUES ('A','1','2','5','1','8')");
@@ -140,7 +140,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M13_HelpHasEightPagesWithArrows()
+    public void HelpHasEightPagesWithArrows()
     {
         Open(0);
         var help = Find<HelpScript>();
@@ -159,7 +159,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M14_ShopAnswersUnpaidAndOnlyAPaidPurchaseUnlocks()
+    public void ShopAnswersUnpaidAndOnlyAPaidPurchaseUnlocks()
     {
         Open(0);
         var shop = Find<Purchaser>();
@@ -177,7 +177,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M15_RatePromptAndItsThreeAnswers()
+    public void RatePromptAndItsThreeAnswers()
     {
         Open(0);
         Assert.False(Menu.feedcanv.enabled);
@@ -197,7 +197,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M16_PlayerLevelFromKillsAndItsHelp()
+    public void PlayerLevelFromKillsAndItsHelp()
     {
         Open(0);
         Save.NonQuery("UPDATE Progress set Value='1024' WHERE Name='Totalkilled'");
@@ -214,7 +214,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M17_ExternalLinksPrintTheirAddress()
+    public void ExternalLinksPrintTheirAddress()
     {
         Open(0);
         Do("call MainMenu.VK", "call MainMenu.PrivacyOpen", "call MainMenu.B1ggerOpen", "call MainMenu.GetB1gger");
@@ -224,7 +224,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M19_ZombiesWalkTheMenuAndTheBackgroundScrolls()
+    public void ZombiesWalkTheMenuAndTheBackgroundScrolls()
     {
         Open(0);
         var start = Menu.zombie1.transform.localPosition.x;

@@ -1,4 +1,4 @@
-// Scene 5, the raid: jobs R1 to R5, then the rules they rest on (running away, a fallen party, no beds).
+// Scene 5, the raid: its jobs, then the rules they rest on (running away, a fallen party, no beds).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -49,7 +49,7 @@ public class RaidTests : GameTest
     const string Strong = "Ann:AK47:10 Bob:M16:10 Cid:M21:10";
 
     [Fact]
-    public void R1_ArrivingShowsThePartyTheSuppliesAndTheCity()
+    public void ArrivingShowsThePartyTheSuppliesAndTheCity()
     {
         Arrive("Ann:Glock:1 Bob:Ithaca:2", bullets: 120, meds: 3, hours: 4, beds: 2, day: 5);
         Assert.Equal(new[] { "4", "120", "3" }, new[] { Raid.raidtimetext.text, Raid.bulletstext.text, Raid.medstext.text });
@@ -69,7 +69,7 @@ public class RaidTests : GameTest
     }
 
     [Fact]
-    public void R2_SearchingAHouseSpendsAnHourAndFillsTheRoom()
+    public void SearchingAHouseSpendsAnHourAndFillsTheRoom()
     {
         Arrive("Ann:Glock:1", hours: 1, day: 3);
         var house = Search("gunsg");
@@ -93,7 +93,7 @@ public class RaidTests : GameTest
     }
 
     [Fact]
-    public void R3_TheFightSpendsBulletsBitesAndKills()
+    public void TheFightSpendsBulletsBitesAndKills()
     {
         Arrive("Ann:AK47:1 Bob:Makarov:1", bullets: 10, meds: 1, beds: 0);
         Search("unknownr");
@@ -114,7 +114,7 @@ public class RaidTests : GameTest
     [InlineData("Winchester")]
     [InlineData("Dragunov")]
     [InlineData("M21")]
-    public void R3_AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
+    public void AGunOutOfBulletsReloadsOnceWhenBulletsCome(string gun)
     {
         Arrive("Ann:" + gun + ":16", bullets: 0, meds: 1000, beds: 0, day: 60);
         Search("unknownr");
@@ -123,7 +123,7 @@ public class RaidTests : GameTest
     }
 
     [Fact]
-    public void R4_ACleanedHouseGivesItsLootAndItsSurvivor()
+    public void ACleanedHouseGivesItsLootAndItsSurvivor()
     {
         Arrive(Strong, bullets: 400, meds: 2, beds: 1);
         Search("peopley");
@@ -148,7 +148,7 @@ public class RaidTests : GameTest
     }
 
     [Fact]
-    public void R5_GoingHomeBringsTheLootThenBattleOrHome()
+    public void GoingHomeBringsTheLootThenBattleOrHome()
     {
         Arrive(Strong, bullets: 400, meds: 2);
         Search("unknowng");
