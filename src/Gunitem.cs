@@ -43,18 +43,18 @@ public class Gunitem : MonoBehaviour
         gunlvl1 = gunlvl1.Replace("Lvl ", string.Empty);
         if (mygunowner == "Player")
         {
-            sql.NonQuery("UPDATE Player set Gun = '" + Esc(gunname1) + "', Lvl = '" + Esc(gunlvl1) + "'");         
-            sql.NonQuery("UPDATE People set Gun = '" + Esc(mygunname) + "', Lvl = '" + Esc(mygunlvl) + "' WHERE Name = '" + Esc(gunowner1) + "'");
-            sql.NonQuery("UPDATE Guns set Owner = '" + Esc(gunowner1) + "' WHERE Owner = '" + Esc(mygunowner) + "' AND Gun='" + Esc(mygunname) + "' AND Lvl='" + Esc(mygunlvl) + "'");
-            sql.NonQuery("UPDATE Guns set Owner = '" + Esc(mygunowner) + "' WHERE rowid in (SELECT rowid FROM Guns WHERE Owner = '" + Esc(gunowner1) + "' AND Gun='" + Esc(gunname1) + "' AND Lvl='" + Esc(gunlvl1) + "' ORDER BY Gun ASC LIMIT 1)");           
+            sql.NonQuery("UPDATE Player set Gun = '" + EscapeSql(gunname1) + "', Lvl = '" + EscapeSql(gunlvl1) + "'");         
+            sql.NonQuery("UPDATE People set Gun = '" + EscapeSql(mygunname) + "', Lvl = '" + EscapeSql(mygunlvl) + "' WHERE Name = '" + EscapeSql(gunowner1) + "'");
+            sql.NonQuery("UPDATE Guns set Owner = '" + EscapeSql(gunowner1) + "' WHERE Owner = '" + EscapeSql(mygunowner) + "' AND Gun='" + EscapeSql(mygunname) + "' AND Lvl='" + EscapeSql(mygunlvl) + "'");
+            sql.NonQuery("UPDATE Guns set Owner = '" + EscapeSql(mygunowner) + "' WHERE rowid in (SELECT rowid FROM Guns WHERE Owner = '" + EscapeSql(gunowner1) + "' AND Gun='" + EscapeSql(gunname1) + "' AND Lvl='" + EscapeSql(gunlvl1) + "' ORDER BY Gun ASC LIMIT 1)");           
             GameObject.Find("Main Camera").GetComponent<DataLoad>().ReloadPeople();
             GameObject.Find("Main Camera").GetComponent<DataLoad>().ReloadPlayer();
         } else
         {
-            sql.NonQuery("UPDATE People set Gun = '" + Esc(gunname1) + "', Lvl = '" + Esc(gunlvl1) + "' WHERE Name = '" + Esc(mygunowner) + "'");         
-            sql.NonQuery("UPDATE People set Gun = '" + Esc(mygunname) + "', Lvl = '" + Esc(mygunlvl) + "' WHERE Name = '" + Esc(gunowner1) + "'");
-            sql.NonQuery("UPDATE Guns set Owner = '" + Esc(gunowner1) + "' WHERE Owner = '" + Esc(mygunowner) + "' AND Gun='" + Esc(mygunname) + "' AND Lvl='" + Esc(mygunlvl) + "'");
-            sql.NonQuery("UPDATE Guns set Owner = '" + Esc(mygunowner) + "' WHERE rowid in (SELECT rowid FROM Guns WHERE Owner = '" + Esc(gunowner1) + "' AND Gun='" + Esc(gunname1) + "' AND Lvl='" + Esc(gunlvl1) + "' ORDER BY Gun ASC LIMIT 1)");
+            sql.NonQuery("UPDATE People set Gun = '" + EscapeSql(gunname1) + "', Lvl = '" + EscapeSql(gunlvl1) + "' WHERE Name = '" + EscapeSql(mygunowner) + "'");         
+            sql.NonQuery("UPDATE People set Gun = '" + EscapeSql(mygunname) + "', Lvl = '" + EscapeSql(mygunlvl) + "' WHERE Name = '" + EscapeSql(gunowner1) + "'");
+            sql.NonQuery("UPDATE Guns set Owner = '" + EscapeSql(gunowner1) + "' WHERE Owner = '" + EscapeSql(mygunowner) + "' AND Gun='" + EscapeSql(mygunname) + "' AND Lvl='" + EscapeSql(mygunlvl) + "'");
+            sql.NonQuery("UPDATE Guns set Owner = '" + EscapeSql(mygunowner) + "' WHERE rowid in (SELECT rowid FROM Guns WHERE Owner = '" + EscapeSql(gunowner1) + "' AND Gun='" + EscapeSql(gunname1) + "' AND Lvl='" + EscapeSql(gunlvl1) + "' ORDER BY Gun ASC LIMIT 1)");
             GameObject.Find("Main Camera").GetComponent<DataLoad>().ReloadPeople();
         }          
         GameObject.Find("ChangeGunCanvas").GetComponent<ChangeGun>().ClearGuns();
@@ -63,7 +63,7 @@ public class Gunitem : MonoBehaviour
         cgcanvas.enabled = false;      
     }
 
-    private static string Esc(string value)
+    private static string EscapeSql(string value)
     {
         return value == null ? null : value.Replace("'", "''");
     }

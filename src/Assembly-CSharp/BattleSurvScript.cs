@@ -31,8 +31,8 @@ public class BattleSurvScript : MonoBehaviour
 					if (GameObject.Find("Main Camera").GetComponent<BattleScript>().mymedstext.text == "0")
 					{
 						dead = true;
-						base.gameObject.tag = "SurvDead";
-						base.StartCoroutine(Die());
+						gameObject.tag = "SurvDead";
+						StartCoroutine(Die());
 						break;
 					}
 					GameObject.Find("Main Camera").GetComponent<BattleScript>().mymedstext.text = (int.Parse(GameObject.Find("Main Camera").GetComponent<BattleScript>().mymedstext.text) - 1).ToString();
@@ -42,68 +42,68 @@ public class BattleSurvScript : MonoBehaviour
 			else
 			{
 				dead = true;
-				base.gameObject.tag = "SurvDead";
-				base.StartCoroutine(Die());
+				gameObject.tag = "SurvDead";
+				StartCoroutine(Die());
 			}
 		}
 	}
 
-	private static string SqlText(string value)
+	private static string EscapeSql(string value)
 	{
 		return value == null ? null : value.Replace("'", "''");
 	}
 
 	private IEnumerator Die()
 	{
-		base.gameObject.GetComponent<Animation>().Stop();
-		base.gameObject.GetComponent<Animation>()["SurvDead"].enabled = true;
-		base.gameObject.GetComponent<Animation>()["SurvDead"].speed = 0.5f;
-		base.gameObject.GetComponent<Animation>().Play("SurvDead");
+		gameObject.GetComponent<Animation>().Stop();
+		gameObject.GetComponent<Animation>()["SurvDead"].enabled = true;
+		gameObject.GetComponent<Animation>()["SurvDead"].speed = 0.5f;
+		gameObject.GetComponent<Animation>().Play("SurvDead");
 		GameObject.Find("Main Camera").GetComponent<BattleScript>().deadsurvs.Add(survname);
-		GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("DELETE FROM Raidpeople WHERE Name='" + SqlText(survname) + "'");
-		GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("UPDATE Raidguns set Owner = '0' where Owner = '" + SqlText(survname) + "'");
+		GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("DELETE FROM Raidpeople WHERE Name='" + EscapeSql(survname) + "'");
+		GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("UPDATE Raidguns set Owner = '0' where Owner = '" + EscapeSql(survname) + "'");
 		GameObject.Find("Main Camera").GetComponent<BattleScript>().dead++;
 		GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("UPDATE Progress set Value='" + GameObject.Find("Main Camera").GetComponent<BattleScript>().dead + "' WHERE Name='Dead'");
 		switch (gun)
 		{
 			case "AK47":
-				base.gameObject.GetComponent<BattleAK47>().enabled = false;
+				gameObject.GetComponent<BattleAK47>().enabled = false;
 				break;
 			case "M16":
-				base.gameObject.GetComponent<BattleM16>().enabled = false;
+				gameObject.GetComponent<BattleM16>().enabled = false;
 				break;
 			case "MP5":
-				base.gameObject.GetComponent<BattleMP5>().enabled = false;
+				gameObject.GetComponent<BattleMP5>().enabled = false;
 				break;
 			case "Ingram":
-				base.gameObject.GetComponent<BattleIngram>().enabled = false;
+				gameObject.GetComponent<BattleIngram>().enabled = false;
 				break;
 			case "DE":
-				base.gameObject.GetComponent<BattleDE>().enabled = false;
+				gameObject.GetComponent<BattleDE>().enabled = false;
 				break;
 			case "Makarov":
-				base.gameObject.GetComponent<BattleMakarov>().enabled = false;
+				gameObject.GetComponent<BattleMakarov>().enabled = false;
 				break;
 			case "Glock":
-				base.gameObject.GetComponent<BattleGlock>().enabled = false;
+				gameObject.GetComponent<BattleGlock>().enabled = false;
 				break;
 			case "Remington":
-				base.gameObject.GetComponent<BattleRemington>().enabled = false;
+				gameObject.GetComponent<BattleRemington>().enabled = false;
 				break;
 			case "Dragunov":
-				base.gameObject.GetComponent<BattleDragunov>().enabled = false;
+				gameObject.GetComponent<BattleDragunov>().enabled = false;
 				break;
 			case "M21":
-				base.gameObject.GetComponent<BattleM21>().enabled = false;
+				gameObject.GetComponent<BattleM21>().enabled = false;
 				break;
 			case "Ithaca":
-				base.gameObject.GetComponent<BattleIthaca>().enabled = false;
+				gameObject.GetComponent<BattleIthaca>().enabled = false;
 				break;
 			case "Mossberg":
-				base.gameObject.GetComponent<BattleMossberg>().enabled = false;
+				gameObject.GetComponent<BattleMossberg>().enabled = false;
 				break;
 			case "Winchester":
-				base.gameObject.GetComponent<BattleWinchester>().enabled = false;
+				gameObject.GetComponent<BattleWinchester>().enabled = false;
 				break;
 		}
 		yield return new WaitForSeconds(0.2f);
@@ -113,9 +113,9 @@ public class BattleSurvScript : MonoBehaviour
 	{
 		if (!dead)
 		{
-			UnityEngine.Object.Instantiate(BloodParticles, base.gameObject.transform.position, BloodParticles.transform.rotation);
+			Instantiate(BloodParticles, gameObject.transform.position, BloodParticles.transform.rotation);
 			shealth -= bdamage;
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 		}
 	}
 }

@@ -30,15 +30,15 @@ public class BattleWinchester : MonoBehaviour
 
 	private void Start()
 	{
-		firePoint = base.transform.Find("Gun").Find("FirePoint");
-		ShotSound = base.GetComponent<AudioSource>();
-		fireRate = 2f - 0.1f * (float)(lvl - 1);
+		firePoint = transform.Find("Gun").Find("FirePoint");
+		ShotSound = GetComponent<AudioSource>();
+		fireRate = 2f - 0.1f * (lvl - 1);
 		if (fireRate < 0.5f)
 		{
 			fireRate = 0.5f;
 		}
-		clipsize = Mathf.RoundToInt(5f + 0.25f * (float)(lvl - 1));
-		damage = Mathf.RoundToInt(36f + 1.8000001f * (float)(lvl - 1));
+		clipsize = Mathf.RoundToInt(5f + 0.25f * (lvl - 1));
+		damage = Mathf.RoundToInt(36f + 1.8000001f * (lvl - 1));
 		reload = false;
 		clip = clipsize;
 		timeToFire = Time.time + 1f;
@@ -60,24 +60,24 @@ public class BattleWinchester : MonoBehaviour
 						{
 							ShotSound.Play();
 						}
-						GameObject gameObject = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject2 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject2.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject3 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject3.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject4 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject4.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject5 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject5.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject6 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject6.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject7 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject7.GetComponent<MoveTrail>().damage = damage;
-						GameObject gameObject8 = UnityEngine.Object.Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-5.01f, 5.01f)));
-						gameObject8.GetComponent<MoveTrail>().damage = damage;
-						base.gameObject.GetComponent<Animation>()["WinchesterShooting"].enabled = true;
-						base.gameObject.GetComponent<Animation>().Play("WinchesterShooting");
+						GameObject clone = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone2 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone2.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone3 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone3.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone4 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone4.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone5 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone5.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone6 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone6.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone7 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone7.GetComponent<MoveTrail>().damage = damage;
+						GameObject clone8 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-5.01f, 5.01f)));
+						clone8.GetComponent<MoveTrail>().damage = damage;
+						gameObject.GetComponent<Animation>()["WinchesterShooting"].enabled = true;
+						gameObject.GetComponent<Animation>().Play("WinchesterShooting");
 						if (clip != 1)
 						{
 							clip--;
@@ -113,8 +113,8 @@ public class BattleWinchester : MonoBehaviour
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - clipsize * 4).ToString();
 			clip = clipsize;
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterReload");
-			base.gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;
-			base.gameObject.GetComponent<Animation>().Play("WinchesterReload");
+			gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;
+			gameObject.GetComponent<Animation>().Play("WinchesterReload");
 			ShotSound.Play();
 		}
 		else if (Mathf.RoundToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4) > 0)
@@ -122,8 +122,8 @@ public class BattleWinchester : MonoBehaviour
 			clip = Mathf.CeilToInt(int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) / 4f);
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)).ToString();
 			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/WinchesterReload");
-			base.gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;
-			base.gameObject.GetComponent<Animation>().Play("WinchesterReload");
+			gameObject.GetComponent<Animation>()["WinchesterReload"].enabled = true;
+			gameObject.GetComponent<Animation>().Play("WinchesterReload");
 			ShotSound.Play();
 		}
 		else

@@ -50,7 +50,7 @@ public class BlockScript : MonoBehaviour
 		if (curhealth <= 0)
 		{
 			GameObject.Find("Main Camera").GetComponent<SQL>().NonQuery("UPDATE Defend SET Health='0' WHERE Name='Block'");
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		else if (curhealth < lasthealth && lasthealth >= 400 * koeff && curhealth < 400 * koeff && curhealth >= 200 * koeff)
 		{

@@ -39,7 +39,7 @@ public class ChangeGun : MonoBehaviour
 
 	private int rowscount;
 
-	private static string SqlText(string value)
+	private static string EscapeSql(string value)
 	{
 		return value == null ? null : value.Replace("'", "''");
 	}
@@ -55,7 +55,7 @@ public class ChangeGun : MonoBehaviour
 		rowscount = int.Parse(sql.Query("SELECT COUNT(*) FROM Guns", 1)[0]) - 1;
 		if (rowscount > 5)
 		{
-			content.offsetMin = new Vector2(-40.8f * (float)(rowscount - 5), 0f);
+			content.offsetMin = new Vector2(-40.8f * (rowscount - 5), 0f);
 		}
 		if (survname == playername)
 		{
@@ -67,7 +67,7 @@ public class ChangeGun : MonoBehaviour
 			lvls = sql.MassQuery("SELECT Lvl from Guns WHERE Owner!='Player'", 100);
 			for (int i = 0; i < names.Length && names[i] != null; i++)
 			{
-				tempgunitem = UnityEngine.Object.Instantiate(gunitem, gunitem.transform.position, gunitem.transform.rotation);
+				tempgunitem = Instantiate(gunitem, gunitem.transform.position, gunitem.transform.rotation);
 				tempgunitem.GetComponent<Gunitem>().gunname.text = guns[i];
 				tempgunitem.GetComponent<Gunitem>().gunlvl.text = lvls[i];
 				if (names[i] == "0")
@@ -92,20 +92,20 @@ public class ChangeGun : MonoBehaviour
 				}
 				tempgunitem.transform.SetParent(content);
 				tempgunitem.transform.localScale = new Vector3(1f, 1f, 1f);
-				tempgunitem.transform.localPosition = new Vector3((float)i * -32f, 0f, 0f);
+				tempgunitem.transform.localPosition = new Vector3(i * -32f, 0f, 0f);
 			}
 		}
 		else
 		{
 			names = null;
-			names = sql.MassQuery("SELECT Owner from Guns WHERE Owner!='" + SqlText(survname) + "'", 100);
+			names = sql.MassQuery("SELECT Owner from Guns WHERE Owner!='" + EscapeSql(survname) + "'", 100);
 			guns = null;
-			guns = sql.MassQuery("SELECT Gun from Guns WHERE Owner!='" + SqlText(survname) + "'", 100);
+			guns = sql.MassQuery("SELECT Gun from Guns WHERE Owner!='" + EscapeSql(survname) + "'", 100);
 			lvls = null;
-			lvls = sql.MassQuery("SELECT Lvl from Guns WHERE Owner!='" + SqlText(survname) + "'", 100);
+			lvls = sql.MassQuery("SELECT Lvl from Guns WHERE Owner!='" + EscapeSql(survname) + "'", 100);
 			for (int j = 0; j < names.Length && names[j] != null; j++)
 			{
-				tempgunitem = UnityEngine.Object.Instantiate(gunitem, gunitem.transform.position, gunitem.transform.rotation);
+				tempgunitem = Instantiate(gunitem, gunitem.transform.position, gunitem.transform.rotation);
 				tempgunitem.GetComponent<Gunitem>().gunname.text = guns[j];
 				tempgunitem.GetComponent<Gunitem>().gunlvl.text = lvls[j];
 				if (names[j] == "0")
@@ -133,7 +133,7 @@ public class ChangeGun : MonoBehaviour
 				}
 				tempgunitem.transform.SetParent(content);
 				tempgunitem.transform.localScale = new Vector3(1f, 1f, 1f);
-				tempgunitem.transform.localPosition = new Vector3((float)j * -32f, 0f, 0f);
+				tempgunitem.transform.localPosition = new Vector3(j * -32f, 0f, 0f);
 			}
 		}
 	}
@@ -143,7 +143,7 @@ public class ChangeGun : MonoBehaviour
 		gunitems = GameObject.FindGameObjectsWithTag("Gunitem");
 		for (int i = 0; i < gunitems.Length; i++)
 		{
-			UnityEngine.Object.Destroy(gunitems[i]);
+			Destroy(gunitems[i]);
 		}
 		content.GetComponent<RectTransform>().offsetMin = new Vector2(0f, 0f);
 	}

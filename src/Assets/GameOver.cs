@@ -59,7 +59,7 @@ public class GameOver : MonoBehaviour
         temp = sql.Query("SELECT * from Player", 6);
         playername = temp[0];
         headid = temp[1];
-        sql.NonQuery("INSERT INTO Records (Name,Head,Days,Killed,Dead,Score) values ('" + Esc(playername) + "','" + Esc(headid) + "','" + idays.ToString() + "','" + ikilled.ToString() + "','" + idead.ToString() + "','" + iscore.ToString() + "')");
+        sql.NonQuery("INSERT INTO Records (Name,Head,Days,Killed,Dead,Score) values ('" + EscapeSql(playername) + "','" + EscapeSql(headid) + "','" + idays.ToString() + "','" + ikilled.ToString() + "','" + idead.ToString() + "','" + iscore.ToString() + "')");
         killed.text = langdata[66] + ": " + ikilled.ToString();
         dead.text = langdata[67] + ": " + idead.ToString();
         days.text = langdata[68] + ": " + idays.ToString();
@@ -107,7 +107,7 @@ public class GameOver : MonoBehaviour
         sql.NonQuery("DELETE FROM Raidguns");
     }
 
-    private static string Esc(string value)
+    private static string EscapeSql(string value)
     {
         return value == null ? null : value.Replace("'", "''");
     }

@@ -49,7 +49,7 @@ public class DataLoad : MonoBehaviour
         if (int.Parse(sql.Query("SELECT COUNT(*) FROM Raidpeople", 1)[0]) > 0)
         {
             string raidName = sql.Query("SELECT Name FROM Raidpeople",1)[0];
-            if (int.Parse(sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + Escape(raidName) + "'", 1)[0]) == 0)
+            if (int.Parse(sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + EscapeSql(raidName) + "'", 1)[0]) == 0)
             {
                 sql.NonQuery("INSERT INTO Guns SELECT * FROM Raidguns");
                 sql.NonQuery("DELETE FROM Raidguns");
@@ -148,7 +148,7 @@ public class DataLoad : MonoBehaviour
         LoadPins();
     }
 
-    static string Escape(string value)
+    static string EscapeSql(string value)
     {
         return value == null ? value : value.Replace("'", "''");
     }
@@ -238,8 +238,8 @@ public class DataLoad : MonoBehaviour
     public void WriteRes()
     {
         temp = null;
-        sql.NonQuery("UPDATE Resources set Bullets='" + Escape(bullets.text) + "', Food='" + Escape(food.text) + "', Water='" + Escape(water.text) +
-            "', Wood='" + Escape(wood.text) + "', Stone='" + Escape(stone.text) + "', Metal='" + Escape(metal.text) + "', Med='" + Escape(med.text) + "'");
+        sql.NonQuery("UPDATE Resources set Bullets='" + EscapeSql(bullets.text) + "', Food='" + EscapeSql(food.text) + "', Water='" + EscapeSql(water.text) +
+            "', Wood='" + EscapeSql(wood.text) + "', Stone='" + EscapeSql(stone.text) + "', Metal='" + EscapeSql(metal.text) + "', Med='" + EscapeSql(med.text) + "'");
     }
     public void LoadPeople()
     {
@@ -256,7 +256,7 @@ public class DataLoad : MonoBehaviour
             if (names[i] != null)
             {
                 temp = null;
-                temp = sql.Query("SELECT * from People WHERE Name='" + Escape(names[i]) + "'", 4);
+                temp = sql.Query("SELECT * from People WHERE Name='" + EscapeSql(names[i]) + "'", 4);
                 switch (temp[1])
                 {
                     case "AK47":

@@ -76,7 +76,7 @@ public class DaysTimer : MonoBehaviour {
 		float tempgamelvl;
 		public Translate3 locale;
 
-	static string Escape(string value)
+	static string EscapeSql(string value)
 	{
 		return value == null ? value : value.Replace ("'", "''");
 	}
@@ -138,8 +138,8 @@ public class DaysTimer : MonoBehaviour {
 							string[] tempsurv = sql.Query ("SELECT * from People Limit 1 OFFSET " + (peoplecount - 1).ToString (),4);
 							dead=Instantiate(deadcanvas,deadcanvas.transform.position,deadcanvas.transform.rotation);
 							dead.GetComponent<DeadMenu>().SurvDead(tempsurv[0],tempsurv[3],langdata[59],langdata[58]);
-							sql.NonQuery ("DELETE from People WHERE Name='" + Escape (tempsurv [0]) + "'");
-							sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+Escape(tempsurv[0])+"'");
+							sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(tempsurv [0]) + "'");
+							sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(tempsurv[0])+"'");
 							GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead = GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead + 1;
 							sql.NonQuery ("UPDATE Progress set Value='" + GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead.ToString () + "' WHERE Name='Dead'");
 							tempsurv = null;
@@ -159,8 +159,8 @@ public class DaysTimer : MonoBehaviour {
 							string[] tempsurv = sql.Query ("SELECT * from People Limit 1 OFFSET " + (peoplecount - 1).ToString (),4);
 							dead=Instantiate(deadcanvas,deadcanvas.transform.position,deadcanvas.transform.rotation);
 							dead.GetComponent<DeadMenu>().SurvDead(tempsurv[0],tempsurv[3],langdata[60],langdata[58]);
-							sql.NonQuery ("DELETE from People WHERE Name='" + Escape (tempsurv [0]) + "'");
-							sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+Escape(tempsurv[0])+"'");
+							sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(tempsurv [0]) + "'");
+							sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(tempsurv[0])+"'");
 							GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead = GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead + 1;
 							sql.NonQuery ("UPDATE Progress set Value='" + GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead.ToString () + "' WHERE Name='Dead'");
 							tempsurv = null;
@@ -178,13 +178,13 @@ public class DaysTimer : MonoBehaviour {
 				actions = peoplecount;
 				if (gameObject.GetComponent<DataLoad> ().BrainsCount ()) {
 					survname = gameObject.GetComponent<Names> ().NamesArray [UnityEngine.Random.Range (0, 1218)];
-					while (sql.Query ("SELECT COUNT(*) FROM People WHERE Name='" + Escape (survname) + "'", 1) [0] != "0") {
+					while (sql.Query ("SELECT COUNT(*) FROM People WHERE Name='" + EscapeSql(survname) + "'", 1) [0] != "0") {
 						survname = gameObject.GetComponent<Names> ().NamesArray [UnityEngine.Random.Range (0, 1218)];
 					}
 					int skin = UnityEngine.Random.Range (1, 51);
 					int gun = UnityEngine.Random.Range (0, 3);
-					sql.NonQuery ("INSERT INTO People (Name,Gun,Lvl,Skin) values ('" + Escape (survname) + "','" + GunsArray [gun] + "','" + gamelvl.ToString () + "','" + skin.ToString () + "')");
-					sql.NonQuery ("INSERT INTO Guns (Gun,Lvl,Owner) values ('" + GunsArray [gun] + "','" + gamelvl.ToString () + "','" + Escape (survname) + "')");
+					sql.NonQuery ("INSERT INTO People (Name,Gun,Lvl,Skin) values ('" + EscapeSql(survname) + "','" + GunsArray [gun] + "','" + gamelvl.ToString () + "','" + skin.ToString () + "')");
+					sql.NonQuery ("INSERT INTO Guns (Gun,Lvl,Owner) values ('" + GunsArray [gun] + "','" + gamelvl.ToString () + "','" + EscapeSql(survname) + "')");
 					gameObject.GetComponent<DataLoad> ().BrainsCount ();
 					gameObject.GetComponent<InGameUI> ().headID = skin;
 					gameObject.GetComponent<InGameUI> ().survname.text = survname;
@@ -672,8 +672,8 @@ public class DaysTimer : MonoBehaviour {
 					} else {
 						eventtext = eventname + " was beaten and mutated. We had to shoot him.\r\nPeople: -1";
 					}
-				sql.NonQuery ("DELETE from People WHERE Name='" + Escape (eventname) + "'");
-				sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+Escape(eventname)+"'");
+				sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(eventname) + "'");
+				sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(eventname)+"'");
 				GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead = GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead + 1;
 				sql.NonQuery ("UPDATE Progress set Value='" + GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead.ToString () + "' WHERE Name='Dead'");
 				gameObject.GetComponent<DataLoad> ().ReloadPeople ();
@@ -696,10 +696,10 @@ public class DaysTimer : MonoBehaviour {
 					} else {
 						eventtext = eventname + " didn’t tell that he was beaten. Before we shot him, he had eaten " + eventname2 + ".\r\nPeople: -2";
 					}
-				sql.NonQuery ("DELETE from People WHERE Name='" + Escape (eventname) + "'");
-				sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+Escape(eventname)+"'");
-				sql.NonQuery ("DELETE from People WHERE Name='" + Escape (eventname2) + "'");
-				sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+Escape(eventname2)+"'");
+				sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(eventname) + "'");
+				sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(eventname)+"'");
+				sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(eventname2) + "'");
+				sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(eventname2)+"'");
 				GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead = GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead + 2;
 				sql.NonQuery ("UPDATE Progress set Value='" + GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead.ToString () + "' WHERE Name='Dead'");
 				gameObject.GetComponent<DataLoad> ().ReloadPeople ();
@@ -724,8 +724,8 @@ public class DaysTimer : MonoBehaviour {
 					} else {
 				eventtext = eventname + " took a decision to leave the group. You agreed to give him bullets and provisions. \r\nPeople: -1\r\nGuns: -1\r\nBullets: -"+ lostres1 +"\r\nFood: -"+ lostres2 +"\r\nWater: -"+ lostres3;
 			}
-				sql.NonQuery ("DELETE from People WHERE Name='" + Escape (eventname) + "'");
-				sql.NonQuery ("DELETE from Guns WHERE Owner = '" + Escape (eventname) + "'");
+				sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(eventname) + "'");
+				sql.NonQuery ("DELETE from Guns WHERE Owner = '" + EscapeSql(eventname) + "'");
 				gameObject.GetComponent<DataLoad> ().WriteRes ();
 				gameObject.GetComponent<DataLoad> ().ReloadPeople ();
 				actions = actions - 1;

@@ -53,18 +53,18 @@ public class GunsTimer : MonoBehaviour {
     slider.value = 0;
   }
 
-  static string Escape (string value) {
+  static string EscapeSql (string value) {
     return value == null ? value : value.Replace ("'", "''");
   }
 
   void GunUpgrade () {
     run = false;
     timer = new DateTime ();
-    string[] owner = sql.Query ("SELECT Owner from Guns WHERE Gun='" + Escape (gunname) + "' AND Lvl='" + Escape (gunlvl) + "'", 1);
-    sql.NonQuery ("UPDATE Guns set Lvl='" + (int.Parse (gunlvl) + 1).ToString () + "' WHERE rowid in (SELECT rowid FROM Guns WHERE Gun='" + Escape (gunname) + "' AND Lvl='" + Escape (gunlvl) + "' AND Owner='" + Escape (owner[0]) + "' ORDER BY Gun ASC LIMIT 1)");
+    string[] owner = sql.Query ("SELECT Owner from Guns WHERE Gun='" + EscapeSql (gunname) + "' AND Lvl='" + EscapeSql (gunlvl) + "'", 1);
+    sql.NonQuery ("UPDATE Guns set Lvl='" + (int.Parse (gunlvl) + 1).ToString () + "' WHERE rowid in (SELECT rowid FROM Guns WHERE Gun='" + EscapeSql (gunname) + "' AND Lvl='" + EscapeSql (gunlvl) + "' AND Owner='" + EscapeSql (owner[0]) + "' ORDER BY Gun ASC LIMIT 1)");
     if (owner[0] == "Player") {
       sql.NonQuery ("UPDATE Player set Lvl='" + (int.Parse (gunlvl) + 1).ToString () + "'");
-    } else sql.NonQuery ("UPDATE People set Lvl='" + (int.Parse (gunlvl) + 1).ToString () + "' WHERE Name='" + Escape (owner[0]) + "'");
+    } else sql.NonQuery ("UPDATE People set Lvl='" + (int.Parse (gunlvl) + 1).ToString () + "' WHERE Name='" + EscapeSql (owner[0]) + "'");
 
     GameObject.Find ("GunsCanvas").GetComponent<GunsMenu> ().LoadGuns ();
     GameObject.Find ("Main Camera").GetComponent<DaysTimer> ().stack--;

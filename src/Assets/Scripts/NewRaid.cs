@@ -238,7 +238,7 @@ public class NewRaid : MonoBehaviour
 		"Ithaca", "Winchester", "Mossberg"
 	};
 
-	private static string SqlText(string value)
+	private static string EscapeSql(string value)
 	{
 		return value == null ? null : value.Replace("'", "''");
 	}
@@ -492,7 +492,7 @@ public class NewRaid : MonoBehaviour
 	public void LoadList()
 	{
 		rowscount = int.Parse(sql.Query("SELECT COUNT(*) FROM Raidpeople", 1)[0]);
-		content.offsetMax = new Vector2(0f, 80f * (float)rowscount);
+		content.offsetMax = new Vector2(0f, 80f * rowscount);
 		content.offsetMin = new Vector2(0f, 0f);
 		names = null;
 		names = sql.MassQuery("SELECT Name from Raidpeople", 100);
@@ -559,8 +559,8 @@ public class NewRaid : MonoBehaviour
 	{
 		goawaybutton.enabled = false;
 		click.Play();
-		base.gameObject.GetComponent<RoomCheck>().checkon = false;
-		base.gameObject.GetComponent<RoomCheck>().enabled = false;
+		gameObject.GetComponent<RoomCheck>().checkon = false;
+		gameObject.GetComponent<RoomCheck>().enabled = false;
 		enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		if (enemies.Length == 0)
 		{
@@ -582,8 +582,8 @@ public class NewRaid : MonoBehaviour
 			{
 				fpeople.text = langdata[7] + ": " + awardsurvname;
 				fguns.text = langdata[8] + ": " + awardgun + " " + langdata[6] + " " + awardgunlvl;
-				sql.NonQuery("INSERT INTO Raidpeople (Name,Gun,Lvl,Skin) values ('" + SqlText(awardsurvname) + "', '" + SqlText(awardgun) + "', '" + awardgunlvl + "', '" + awardsurvskin + "')");
-				sql.NonQuery("INSERT INTO Raidguns (Gun,Lvl,Owner) values ('" + SqlText(awardgun) + "', '" + awardgunlvl + "', '" + SqlText(awardsurvname) + "')");
+				sql.NonQuery("INSERT INTO Raidpeople (Name,Gun,Lvl,Skin) values ('" + EscapeSql(awardsurvname) + "', '" + EscapeSql(awardgun) + "', '" + awardgunlvl + "', '" + awardsurvskin + "')");
+				sql.NonQuery("INSERT INTO Raidguns (Gun,Lvl,Owner) values ('" + EscapeSql(awardgun) + "', '" + awardgunlvl + "', '" + EscapeSql(awardsurvname) + "')");
 				beds--;
 			}
 			else
@@ -591,7 +591,7 @@ public class NewRaid : MonoBehaviour
 				if (awardgun != null)
 				{
 					fguns.text = langdata[8] + ": " + awardgun + " " + langdata[6] + " " + awardgunlvl;
-					sql.NonQuery("INSERT INTO Raidguns (Gun,Lvl,Owner) values ('" + SqlText(awardgun) + "', '" + awardgunlvl + "', '0')");
+					sql.NonQuery("INSERT INTO Raidguns (Gun,Lvl,Owner) values ('" + EscapeSql(awardgun) + "', '" + awardgunlvl + "', '0')");
 				}
 				fpeople.text = langdata[7] + ": ---";
 			}
@@ -689,8 +689,8 @@ public class NewRaid : MonoBehaviour
 		if (raidtimetext.text != "0")
 		{
 			door.Play();
-			base.gameObject.GetComponent<RoomCheck>().enabled = true;
-			base.gameObject.GetComponent<RoomCheck>().checkon = true;
+			gameObject.GetComponent<RoomCheck>().enabled = true;
+			gameObject.GetComponent<RoomCheck>().checkon = true;
 			GenerateRoom();
 			startbullets = int.Parse(bulletstext.text);
 			startmeds = int.Parse(medstext.text);
@@ -745,7 +745,7 @@ public class NewRaid : MonoBehaviour
 					if (beds > 0)
 					{
 						awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
-						while (sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + SqlText(awardsurvname) + "'", 1)[0] != "0" || sql.Query("SELECT COUNT(*) FROM Raidpeople WHERE Name='" + SqlText(awardsurvname) + "'", 1)[0] != "0")
+						while (sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + EscapeSql(awardsurvname) + "'", 1)[0] != "0" || sql.Query("SELECT COUNT(*) FROM Raidpeople WHERE Name='" + EscapeSql(awardsurvname) + "'", 1)[0] != "0")
 						{
 							awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
 						}
@@ -766,7 +766,7 @@ public class NewRaid : MonoBehaviour
 					if (beds > 0)
 					{
 						awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
-						while (sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + SqlText(awardsurvname) + "'", 1)[0] != "0" || sql.Query("SELECT COUNT(*) FROM Raidpeople WHERE Name='" + SqlText(awardsurvname) + "'", 1)[0] != "0")
+						while (sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + EscapeSql(awardsurvname) + "'", 1)[0] != "0" || sql.Query("SELECT COUNT(*) FROM Raidpeople WHERE Name='" + EscapeSql(awardsurvname) + "'", 1)[0] != "0")
 						{
 							awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
 						}
@@ -787,7 +787,7 @@ public class NewRaid : MonoBehaviour
 					if (beds > 0)
 					{
 						awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
-						while (sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + SqlText(awardsurvname) + "'", 1)[0] != "0" || sql.Query("SELECT COUNT(*) FROM Raidpeople WHERE Name='" + SqlText(awardsurvname) + "'", 1)[0] != "0")
+						while (sql.Query("SELECT COUNT(*) FROM People WHERE Name='" + EscapeSql(awardsurvname) + "'", 1)[0] != "0" || sql.Query("SELECT COUNT(*) FROM Raidpeople WHERE Name='" + EscapeSql(awardsurvname) + "'", 1)[0] != "0")
 						{
 							awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
 						}
@@ -934,7 +934,7 @@ public class NewRaid : MonoBehaviour
 				continue;
 			}
 			temp = null;
-			temp = sql.Query("SELECT * from Raidpeople WHERE Name='" + SqlText(names[i]) + "'", 4);
+			temp = sql.Query("SELECT * from Raidpeople WHERE Name='" + EscapeSql(names[i]) + "'", 4);
 			switch (temp[1])
 			{
 			case "AK47":

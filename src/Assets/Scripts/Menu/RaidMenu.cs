@@ -237,7 +237,7 @@ public class RaidMenu : MonoBehaviour {
 			sql.NonQuery ("DELETE FROM Raidpeople");
 			for (int a = 0; a < raiditems.Length; a++) {
 				if (raiditems [a].GetComponent<Raiditem2> ().survcheck.isOn) {
-					sql.NonQuery ("INSERT INTO Raidpeople SELECT * FROM People WHERE Name='" + SqlText (raiditems [a].GetComponent<Raiditem2> ().gunowner.text) + "'");
+					sql.NonQuery ("INSERT INTO Raidpeople SELECT * FROM People WHERE Name='" + EscapeSql (raiditems [a].GetComponent<Raiditem2> ().gunowner.text) + "'");
 				}
 			}
 			RaidChooseClose ();
@@ -305,9 +305,9 @@ public class RaidMenu : MonoBehaviour {
 							names = null;
 							names = sql.MassQuery ("SELECT Name from Raidpeople", 100);
 							for (int all = 0; all < names.Length; all++) {
-								sql.NonQuery ("DELETE FROM People Where Name='" + SqlText (names [all]) + "'");
-								sql.NonQuery ("INSERT INTO Raidguns SELECT * FROM Guns WHERE Owner='" + SqlText (names [all]) + "'");
-								sql.NonQuery ("DELETE FROM Guns Where Owner='" + SqlText (names [all]) + "'");
+								sql.NonQuery ("DELETE FROM People Where Name='" + EscapeSql (names [all]) + "'");
+								sql.NonQuery ("INSERT INTO Raidguns SELECT * FROM Guns WHERE Owner='" + EscapeSql (names [all]) + "'");
+								sql.NonQuery ("DELETE FROM Guns Where Owner='" + EscapeSql (names [all]) + "'");
 							}
 							bytesToEncode = Encoding.UTF8.GetBytes (bcount.text);
 							PlayerPrefs.SetString ("bullets", Convert.ToBase64String (bytesToEncode));
@@ -350,7 +350,7 @@ public class RaidMenu : MonoBehaviour {
 		}
 	}
 
-	private static string SqlText(string value){
+	private static string EscapeSql(string value){
 		if (value == null) {
 			return null;
 		}
