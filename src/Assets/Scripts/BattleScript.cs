@@ -222,7 +222,7 @@ public class BattleScript : MonoBehaviour {
         for (int i = 0; i < enemycount; i++)
         {
             ename = GetComponent<Names>().NamesArray[UnityEngine.Random.Range(0, 1218)];
-            egun = GunsArray[UnityEngine.Random.Range(0, 13)];
+            egun = GunsArray[UnityEngine.Random.Range(0, GunsArray.Length)];
             egunlvl = UnityEngine.Random.Range(1, gamelvl + 4).ToString();
             eskin = UnityEngine.Random.Range(1, 51).ToString();
             switch (egun)
@@ -496,7 +496,7 @@ public class BattleScript : MonoBehaviour {
         click.Play();
         if (!changeloaded)
         {
-            changegun = GunsArray[UnityEngine.Random.Range(0, 13)];
+            changegun = GunsArray[UnityEngine.Random.Range(0, GunsArray.Length)];
             changegunlvl = (gamelvl).ToString();
             switch (changegun)
             {

@@ -26,7 +26,7 @@ public class CharCreate : MonoBehaviour {
 	public AudioSource click;
 
 	void Start() {
-		Screen.sleepTimeout = -1;	
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;	
 		tempgamelvl = Mathf.Log(int.Parse(sql.Query("SELECT * FROM Progress WHERE Name='Totalkilled'",2)[1]),2);
 		if (tempgamelvl>7) {
 			gamelvl = Mathf.FloorToInt(tempgamelvl) - 5;
@@ -118,7 +118,7 @@ public class CharCreate : MonoBehaviour {
 	public void StartGame() {
 		click.Play();
 		if (namefield.text != string.Empty) {
-			gunID = Random.Range(0,3);
+			gunID = Random.Range(0,GunsArray.Length);
 			sql.NonQuery("UPDATE Player set Name = '" + namefield.text.Replace("'", "''") + "', Head = '" + headID.ToString() + "', Body = '" + bodyID.ToString() + "', Legs = '" + legsID.ToString() + "', Gun = '" + GunsArray[gunID] + "', Lvl='" + gamelvl.ToString() + "'");
 			sql.NonQuery("INSERT INTO Guns (Gun,Lvl,Owner) VALUES ('" + GunsArray[gunID] + "','" + gamelvl.ToString() + "','Player')");
 			SceneManager.LoadScene(3);

@@ -182,7 +182,7 @@ public class DaysTimer : MonoBehaviour {
 						survname = gameObject.GetComponent<Names> ().NamesArray [UnityEngine.Random.Range (0, 1218)];
 					}
 					int skin = UnityEngine.Random.Range (1, 51);
-					int gun = UnityEngine.Random.Range (0, 3);
+					int gun = UnityEngine.Random.Range (0, GunsArray.Length);
 					sql.NonQuery ("INSERT INTO People (Name,Gun,Lvl,Skin) values ('" + EscapeSql(survname) + "','" + GunsArray [gun] + "','" + gamelvl.ToString () + "','" + skin.ToString () + "')");
 					sql.NonQuery ("INSERT INTO Guns (Gun,Lvl,Owner) values ('" + GunsArray [gun] + "','" + gamelvl.ToString () + "','" + EscapeSql(survname) + "')");
 					gameObject.GetComponent<DataLoad> ().BrainsCount ();
@@ -637,7 +637,7 @@ public class DaysTimer : MonoBehaviour {
 		case 4:
 			if (peoplecount > 1) {
 				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
-				foundgun = UnityEngine.Random.Range (0, 13);
+				foundgun = UnityEngine.Random.Range (0, FoundGunsArray.Length);
 				foundgunlvl = UnityEngine.Random.Range (1, (gamelvl + 3));
 					if(locale.lang == "RU"){
 						eventtext = eventname+" нашел кое-что под кроватью.\r\n"+"+ "+FoundGunsArray[foundgun]+" "+locale.langdata[40]+" "+foundgunlvl.ToString();
@@ -652,7 +652,7 @@ public class DaysTimer : MonoBehaviour {
 		case 5:
 			if (peoplecount > 1) {
 				eventname = sql.Query ("SELECT Name FROM People LIMIT 1 OFFSET " + (UnityEngine.Random.Range (1, (peoplecount)) - 1), 1) [0];
-				foundgun = UnityEngine.Random.Range (0, 13);
+				foundgun = UnityEngine.Random.Range (0, FoundGunsArray.Length);
 				foundgunlvl = UnityEngine.Random.Range (1, (gamelvl + 3));
 					if (locale.lang == "RU") {
 						eventtext = eventname + " решил покопаться в старых вещах хижины. Он нашел:\r\n" + FoundGunsArray [foundgun] + " " + locale.langdata [40] + " " + foundgunlvl.ToString ();

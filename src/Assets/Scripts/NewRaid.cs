@@ -288,7 +288,7 @@ public class NewRaid : MonoBehaviour
 
 	private void Start()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		maincamera.enabled = true;
 		fightcamera.enabled = false;
 		decodedBytes = System.Convert.FromBase64String(PlayerPrefs.GetString("raidtime"));
@@ -325,7 +325,7 @@ public class NewRaid : MonoBehaviour
 		mapimage.sprite = Resources.Load<Sprite>("city" + mapid);
 		for (int i = 0; i < houses.Length; i++)
 		{
-			houseid = Random.Range(0, 15);
+			houseid = Random.Range(0, housetype.Length);
 			switch (housetype[houseid])
 			{
 			case "UnknownG":
@@ -750,7 +750,7 @@ public class NewRaid : MonoBehaviour
 							awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
 						}
 						awardsurvskin = Random.Range(1, 51);
-						awardgun = GunsArray[Random.Range(0, 13)];
+						awardgun = GunsArray[Random.Range(0, GunsArray.Length)];
 						awardgunlvl = Random.Range(gamelvl, gamelvl + 3);
 					}
 					break;
@@ -771,7 +771,7 @@ public class NewRaid : MonoBehaviour
 							awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
 						}
 						awardsurvskin = Random.Range(1, 51);
-						awardgun = GunsArray[Random.Range(0, 13)];
+						awardgun = GunsArray[Random.Range(0, GunsArray.Length)];
 						awardgunlvl = Random.Range(gamelvl, gamelvl + 3);
 					}
 					break;
@@ -792,7 +792,7 @@ public class NewRaid : MonoBehaviour
 							awardsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
 						}
 						awardsurvskin = Random.Range(1, 51);
-						awardgun = GunsArray[Random.Range(0, 13)];
+						awardgun = GunsArray[Random.Range(0, GunsArray.Length)];
 						awardgunlvl = Random.Range(gamelvl, gamelvl + 3);
 					}
 					break;
@@ -805,7 +805,7 @@ public class NewRaid : MonoBehaviour
 					awardstone = Random.Range(4, 10);
 					awardmetal = Random.Range(4, 10);
 					awardmeds = Random.Range(0, 2);
-					awardgun = GunsArray[Random.Range(0, 13)];
+					awardgun = GunsArray[Random.Range(0, GunsArray.Length)];
 					awardgunlvl = Random.Range(gamelvl, gamelvl + 3);
 					break;
 				case "GunsY":
@@ -817,7 +817,7 @@ public class NewRaid : MonoBehaviour
 					awardstone = Random.Range(8, 15);
 					awardmetal = Random.Range(8, 15);
 					awardmeds = Random.Range(0, 2);
-					awardgun = GunsArray[Random.Range(0, 13)];
+					awardgun = GunsArray[Random.Range(0, GunsArray.Length)];
 					awardgunlvl = Random.Range(gamelvl, gamelvl + 3);
 					break;
 				case "GunsR":
@@ -829,7 +829,7 @@ public class NewRaid : MonoBehaviour
 					awardstone = Random.Range(12, 25);
 					awardmetal = Random.Range(12, 25);
 					awardmeds = Random.Range(0, 2);
-					awardgun = GunsArray[Random.Range(0, 13)];
+					awardgun = GunsArray[Random.Range(0, GunsArray.Length)];
 					awardgunlvl = Random.Range(gamelvl, gamelvl + 3);
 					break;
 				}

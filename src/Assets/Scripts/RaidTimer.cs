@@ -304,7 +304,7 @@ public class RaidTimer : MonoBehaviour {
                 bufmetal = bufmetal + koeff * Random.Range(0, 6);        // Randomizing metal in-between 0 and 6
 
                 if (Random.Range(0, 4) == 2) {
-                    foundguns.Add(GunsArray[Random.Range(0, 13)]);
+                    foundguns.Add(GunsArray[Random.Range(0, GunsArray.Length)]);
                     foundgunslvls.Add(Random.Range(1, 4).ToString());
                 }
 
@@ -342,7 +342,7 @@ public class RaidTimer : MonoBehaviour {
 
                     //Creating 'new' survivor, setting his params, writing to database and then reloading people from database for this survivor to appear in character menu
                     newsurvname = GameObject.Find("Main Camera").GetComponent<Names>().NamesArray[Random.Range(0, 1218)];
-                    newsurvgun = GunsArray[Random.Range(0, 13)];
+                    newsurvgun = GunsArray[Random.Range(0, GunsArray.Length)];
                     newsurvgunlvl = Random.Range(1, 4).ToString();
                     sql.NonQuery("INSERT INTO Raidpeople (Name,Gun,Lvl,Skin) values ('" + EscapeSql(newsurvname) + "', '" + newsurvgun + "', '" + newsurvgunlvl + "', '" + Random.Range(1, 51).ToString() + "')");
 
