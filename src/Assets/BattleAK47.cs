@@ -46,7 +46,7 @@ public class BattleAK47 : MonoBehaviour
 						{
 							ShotSound.Play();
 						}
-						GameObject newbullet = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
+						GameObject newbullet = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
 						newbullet.GetComponent<MoveTrail>().damage = damage;
 						gameObject.GetComponent<Animation>()["AK47Shooting"].enabled=true;
 						gameObject.GetComponent<Animation>().Play("AK47Shooting");
@@ -77,7 +77,7 @@ public class BattleAK47 : MonoBehaviour
 				}
 				if(reload && !ShotSound.isPlaying)
 				{
-					ShotSound.clip = (AudioClip)Resources.Load<AudioClip>("GunSounds/AK47Shooting");
+					ShotSound.clip = Resources.Load<AudioClip>("GunSounds/AK47Shooting");
 					reload = false;
 				}
 			}
@@ -92,7 +92,7 @@ public class BattleAK47 : MonoBehaviour
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - clipsize).ToString();
 			
 			clip = clipsize;
-			ShotSound.clip = (AudioClip)Resources.Load<AudioClip>("GunSounds/AK47Reload");
+			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/AK47Reload");
 			
 			gameObject.GetComponent<Animation>()["AK47Reload"].enabled=true;
 			gameObject.GetComponent<Animation>().Play("AK47Reload");
@@ -103,7 +103,7 @@ public class BattleAK47 : MonoBehaviour
 		{
 			clip = int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text);
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)).ToString();
-			ShotSound.clip = (AudioClip)Resources.Load<AudioClip>("GunSounds/AK47Reload");
+			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/AK47Reload");
 			
 			gameObject.GetComponent<Animation>()["AK47Reload"].enabled=true;
 			gameObject.GetComponent<Animation>().Play("AK47Reload");

@@ -50,7 +50,7 @@ public class BattleDE : MonoBehaviour
 						{
 							ShotSound.Play();
 						}
-						GameObject newbullet = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
+						GameObject newbullet = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
 						newbullet.GetComponent<MoveTrail>().damage = damage;
 						gameObject.GetComponent<Animation>()["DEShooting"].enabled=true;
 						gameObject.GetComponent<Animation>().Play("DEShooting");
@@ -78,7 +78,7 @@ public class BattleDE : MonoBehaviour
 			{
 				if(reload && !ShotSound.isPlaying)
 				{
-					ShotSound.clip = (AudioClip)Resources.Load<AudioClip>("GunSounds/DEShooting");
+					ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DEShooting");
 					reload = false;
 				}
 			}
@@ -95,7 +95,7 @@ public class BattleDE : MonoBehaviour
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - clipsize).ToString();
 			
 			clip = clipsize;
-			ShotSound.clip = (AudioClip)Resources.Load<AudioClip>("GunSounds/DEReload");
+			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DEReload");
 			
 			gameObject.GetComponent<Animation>()["DEReload"].enabled=true;
 			gameObject.GetComponent<Animation>().Play("DEReload");
@@ -106,7 +106,7 @@ public class BattleDE : MonoBehaviour
 		{
 			clip = int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text);
 			GameObject.Find("MyBulletsCount").GetComponent<Text>().text = (int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text) - int.Parse(GameObject.Find("MyBulletsCount").GetComponent<Text>().text)).ToString();
-			ShotSound.clip = (AudioClip)Resources.Load<AudioClip>("GunSounds/DEReload");
+			ShotSound.clip = Resources.Load<AudioClip>("GunSounds/DEReload");
 			
 			gameObject.GetComponent<Animation>()["DEReload"].enabled=true;
 			gameObject.GetComponent<Animation>().Play("DEReload");

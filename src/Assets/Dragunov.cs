@@ -24,11 +24,11 @@ public GameObject[] enemies;
     {
         firePoint = transform.Find("Gun").Find("FirePoint");
         ShotSound = GetComponent<AudioSource>();
-        distance = Mathf.Round(411 + (20.55f*(float)(lvl-1)));
-        fireRate = 4f - (0.2f*(float)(lvl-1));
+        distance = Mathf.Round(411 + (20.55f*(lvl-1)));
+        fireRate = 4f - (0.2f*(lvl-1));
         if (fireRate < 0.5f) {fireRate = 0.5f;}
-        clipsize = Mathf.RoundToInt(10 + (0.5f*(float)(lvl-1)));
-        damage = Mathf.RoundToInt(63 + (3.15f * (float)(lvl-1)));
+        clipsize = Mathf.RoundToInt(10 + (0.5f*(lvl-1)));
+        damage = Mathf.RoundToInt(63 + (3.15f * (lvl-1)));
     	reload = false;
     	clip = clipsize;
     }

@@ -23,10 +23,10 @@ public GameObject[] enemies;
     {
         firePoint = transform.Find("Gun").Find("FirePoint");
 		ShotSound = GetComponent<AudioSource>();
-        distance = Mathf.Round(264 + (13.2f*(float)(lvl-1)));
+        distance = Mathf.Round(264 + (13.2f*(lvl-1)));
         fireRate = 0.1f;
-        clipsize = Mathf.RoundToInt(30 + (1.5f*(float)(lvl-1)));
-        damage = Mathf.RoundToInt(54 + (2.7f * (float)(lvl-1)));
+        clipsize = Mathf.RoundToInt(30 + (1.5f*(lvl-1)));
+        damage = Mathf.RoundToInt(54 + (2.7f * (lvl-1)));
     	reload = false;
     	clip = clipsize;
     	timeToFire = Time.time + 1f;

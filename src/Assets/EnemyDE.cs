@@ -23,10 +23,10 @@ public GameObject[] enemies;
     {
         firePoint = transform.Find("Gun").Find("FirePoint");
 		ShotSound = GetComponent<AudioSource>();
-        fireRate = 1f-(0.05f*(float)(lvl-1));
+        fireRate = 1f-(0.05f*(lvl-1));
         if (fireRate < 0.5f) {fireRate = 0.5f;}
-        clipsize = Mathf.RoundToInt(7 + (0.35f*(float)(lvl-1)));
-        damage = Mathf.RoundToInt(54 + (2.7f * (float)(lvl-1)));
+        clipsize = Mathf.RoundToInt(7 + (0.35f*(lvl-1)));
+        damage = Mathf.RoundToInt(54 + (2.7f * (lvl-1)));
     	reload = false;
     	clip = clipsize;
     	timeToFire = Time.time + 1f;

@@ -23,10 +23,10 @@ public GameObject[] enemies;
     {
         firePoint = transform.Find("Gun").Find("FirePoint");
 		ShotSound = GetComponent<AudioSource>();
-        fireRate = 1f-(0.05f*(float)(lvl-1));
+        fireRate = 1f-(0.05f*(lvl-1));
         if (fireRate < 0.5f) {fireRate = 0.5f;}
-        clipsize = Mathf.RoundToInt(17 + (0.85f*(float)(lvl-1)));
-        damage = Mathf.RoundToInt(31 + (1.55f * (float)(lvl-1)));
+        clipsize = Mathf.RoundToInt(17 + (0.85f*(lvl-1)));
+        damage = Mathf.RoundToInt(31 + (1.55f * (lvl-1)));
     	reload = false;
     	clip = clipsize;
     	timeToFire = Time.time + 1f;

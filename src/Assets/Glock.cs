@@ -50,7 +50,7 @@ public class Glock : MonoBehaviour
                         {
                             ShotSound.Play();
                         }
-                        var fireToward = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f))) as GameObject;
+                        var fireToward = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
                         fireToward.GetComponent<MoveTrail>().damage = damage;
                         gameObject.GetComponent<Animation>()["GlockShooting"].enabled = true;
                         gameObject.GetComponent<Animation>().Play("GlockShooting");                      

@@ -24,7 +24,7 @@ public class BattleMP5 : MonoBehaviour {
 		damage = Mathf.RoundToInt(36 + (lvl-1)*1.8f);
 		reload = false;
 		clip = clipsize;
-		timeToFire = Time.time + 1/1;
+		timeToFire = Time.time + 1f;
 	}		
 
 	void Update ()
@@ -39,7 +39,7 @@ public class BattleMP5 : MonoBehaviour {
 				ShotSound.Play();
 			}
 
-				GameObject BulletTrailPrefab1 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
+				GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
 					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["MP5Shooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("MP5Shooting");

@@ -27,7 +27,7 @@ public class  BattleMakarov: MonoBehaviour {
 		damage = Mathf.RoundToInt(28 + (lvl-1)* 1.4f);
 		reload = false;
 		clip = clipsize;
-		timeToFire = Time.time + 1/1;
+		timeToFire = Time.time + 1f;
 	}		
 
 	void Update ()
@@ -42,7 +42,7 @@ public class  BattleMakarov: MonoBehaviour {
 				ShotSound.Play();
 			}
 
-					GameObject BulletTrailPrefab1 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) )); //ракурс
+					GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) )); //ракурс
 					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["MakarovShooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("MakarovShooting");

@@ -29,7 +29,7 @@ public class BattleMossberg : MonoBehaviour {
 		damage = Mathf.RoundToInt(42 + (lvl-1)* 2.1f);
 		reload = false;
 		clip = clipsize;
-		timeToFire = Time.time + 1/1;
+		timeToFire = Time.time + 1f;
 	}		
 
 	void Update ()
@@ -44,21 +44,21 @@ public class BattleMossberg : MonoBehaviour {
 				ShotSound.Play();
 			}
 
-					GameObject BulletTrailPrefab1 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab2 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab2 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab2.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab3 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab3 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab3.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab4 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab4 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab4.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab5 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab5 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab5.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab6 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab6 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab6.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab7 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab7 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab7.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab8 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					GameObject BulletTrailPrefab8 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
 					BulletTrailPrefab8.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["MossbergShooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("MossbergShooting");

@@ -29,7 +29,7 @@ public class BattleRemington : MonoBehaviour {
 		damage = Mathf.RoundToInt(74 + (lvl-1)* 3.7f);
 		reload = false;
 		clip = clipsize;
-		timeToFire = Time.time + 1/1;
+		timeToFire = Time.time + 1f;
 	}		
 
 	void Update ()
@@ -44,7 +44,7 @@ public class BattleRemington : MonoBehaviour {
 				ShotSound.Play();
 			}
 
-					GameObject BulletTrailPrefab1 = (GameObject) Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
+					GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
 					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["RemingtonShooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("RemingtonShooting");

@@ -55,23 +55,23 @@ public class EnemyMossberg : MonoBehaviour
                         if (!ShotSound.isPlaying)
                             ShotSound.Play();
 
-                        GameObject bullet = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet2 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet2 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet2.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet3 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet3 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet3.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet4 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet4 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet4.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet5 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet5 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet5.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet6 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet6 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet6.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet7 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet7 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet7.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet8 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet8 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet8.GetComponent<EnemyMoveTrail>().damage = damage;
-                        GameObject bullet9 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
+                        GameObject bullet9 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f,5.01f)));
                         bullet9.GetComponent<EnemyMoveTrail>().damage = damage;
 
                         gameObject.GetComponent<Animation>()["EMossbergShooting"].enabled = true;

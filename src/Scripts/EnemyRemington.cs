@@ -55,7 +55,7 @@ public class EnemyRemington : MonoBehaviour
                         if (!ShotSound.isPlaying)
                             ShotSound.Play();
 
-                        GameObject bullet = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f,2.01f)));
+                        GameObject bullet = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f,2.01f)));
                         bullet.GetComponent<EnemyMoveTrail>().damage = damage;
 
 						gameObject.GetComponent<Animation>()["ERemingtonShooting"].enabled = true;

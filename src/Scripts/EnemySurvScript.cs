@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 public class EnemySurvScript : MonoBehaviour
 {
@@ -13,8 +12,6 @@ public class EnemySurvScript : MonoBehaviour
     public GameObject BloodParticles;
 
     public bool dead;
-
-    static Dictionary<string, int> qt;
 
     void Start()
     {

@@ -129,7 +129,7 @@ public class CharCreate : MonoBehaviour {
 
 	public void RandomData() {
 		click.Play();
-		namefield.text = names.NamesArray[UnityEngine.Random.Range(0,1218)];
+		namefield.text = names.NamesArray[Random.Range(0,1218)];
 		headID = Random.Range(1,51);
 		bodyID = Random.Range(1,51);
 		legsID = Random.Range(1,51);

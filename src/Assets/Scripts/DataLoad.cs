@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,7 +32,6 @@ public class DataLoad : MonoBehaviour
     PinsScript pinsScript;
 
     byte[] decodedBytes;
-    static Dictionary<string, int> qs;
 
     void Start()
     {

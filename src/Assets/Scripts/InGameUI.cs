@@ -648,7 +648,7 @@ public class InGameUI : MonoBehaviour {
 
 		string[] tempList = null;
 		tempList = this.gameObject.GetComponent<SQL> ().Query ("SELECT * from Player", 6);
-		tempsurvtile = Instantiate (survtile, survtile.transform.position, survtile.transform.rotation) as GameObject;
+		tempsurvtile = Instantiate (survtile, survtile.transform.position, survtile.transform.rotation);
 		tempsurvtile.GetComponent<SurvsMenu> ().survname.text = tempList [0];
 		tempsurvtile.GetComponent<SurvsMenu> ().gun.text = tempList [4];
 		tempsurvtile.GetComponent<SurvsMenu> ().gunlvl.text = (langdata[40] + " " + tempList [5]);
@@ -667,7 +667,7 @@ public class InGameUI : MonoBehaviour {
 			if (names [i] != null) {
 				tempList = null;
 				tempList = this.gameObject.GetComponent<SQL> ().Query ("SELECT * from People WHERE Name='" + names [i].Replace ("'", "''") + "'", 4);
-				tempsurvtile = Instantiate (survtile, survtile.transform.position, survtile.transform.rotation) as GameObject;
+				tempsurvtile = Instantiate (survtile, survtile.transform.position, survtile.transform.rotation);
 				tempsurvtile.GetComponent<SurvsMenu> ().survname.text = tempList [0];
 				tempsurvtile.GetComponent<SurvsMenu> ().gun.text = tempList [1];
 				tempsurvtile.GetComponent<SurvsMenu> ().gunlvl.text = (langdata[40] + " " + tempList [2]);

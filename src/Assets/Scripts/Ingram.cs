@@ -25,8 +25,8 @@ public class Ingram : MonoBehaviour {
         //СТАТЫ
         distance = Mathf.Round(37 + 1.85f * (lvl - 1));
         fireRate = 0.100f;
-        clipsize = System.Convert.ToInt32(Mathf.RoundToInt(32 + 1.6f * (lvl - 1)));
-        damage = System.Convert.ToInt32(Mathf.RoundToInt(26 + 1.3000001f * (lvl - 1)));
+        clipsize = Mathf.RoundToInt(32 + 1.6f * (lvl - 1));
+        damage = Mathf.RoundToInt(26 + 1.3000001f * (lvl - 1));
         reload = false;
         clip = clipsize;
     }

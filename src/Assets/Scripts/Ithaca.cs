@@ -27,8 +27,8 @@ public class Ithaca : MonoBehaviour {
         distance = Mathf.Round(30 + 1.5f * (lvl - 1));
         fireRate = 2f - 0.1f * (lvl - 1);
         if (fireRate < 0.5f) { fireRate = 0.5f; }
-        clipsize = System.Convert.ToInt32(Mathf.RoundToInt(4 + 0.2f * (lvl - 1)));
-        damage = System.Convert.ToInt32(Mathf.RoundToInt(18 + 0.90000004f * (lvl - 1)));
+        clipsize = Mathf.RoundToInt(4 + 0.2f * (lvl - 1));
+        damage = Mathf.RoundToInt(18 + 0.90000004f * (lvl - 1));
         reload = false;
         clip = clipsize;
     }

@@ -62,7 +62,7 @@ public class Ldrboard : MonoBehaviour {
             {
                 break;
             }
-            temprecord = Instantiate(record, record.transform.position, record.transform.rotation) as GameObject;
+            temprecord = Instantiate(record, record.transform.position, record.transform.rotation);
             temprecord.GetComponent<Record>().pos.text = (i + 1) + "";
             temprecord.GetComponent<Record>().headid = System.Convert.ToInt32(heads[i]);
             temprecord.GetComponent<Record>().playername.text = names[i];

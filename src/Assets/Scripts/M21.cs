@@ -27,8 +27,8 @@ public class M21 : MonoBehaviour {
         distance = Mathf.Round(297 + (14.85f * (lvl - 1)));
         fireRate = 4f - 0.2f * (lvl - 1);
         if (fireRate < 0.5f) { fireRate = 0.5f; }
-        clipsize = System.Convert.ToInt32(Mathf.RoundToInt(20 + 1.0f * (lvl - 1)));
-        damage = System.Convert.ToInt32(Mathf.RoundToInt(65 + 3.25f * (lvl - 1)));
+        clipsize = Mathf.RoundToInt(20 + 1.0f * (lvl - 1));
+        damage = Mathf.RoundToInt(65 + 3.25f * (lvl - 1));
         reload = false;
         clip = clipsize;
     }

@@ -25,8 +25,8 @@ public class MP5 : MonoBehaviour {
         //СТАТЫ
         distance = Mathf.Round(66 + 3.3f * (lvl - 1));
         fireRate = 0.100f;
-        clipsize = System.Convert.ToInt32(Mathf.RoundToInt(30 + 1.5f * (lvl - 1)));
-        damage = System.Convert.ToInt32(Mathf.RoundToInt(36 + 1.8000001f * (lvl - 1)));
+        clipsize = Mathf.RoundToInt(30 + 1.5f * (lvl - 1));
+        damage = Mathf.RoundToInt(36 + 1.8000001f * (lvl - 1));
         reload = false;
         clip = clipsize;
     }

@@ -14,10 +14,10 @@ public class MoveTrail : MonoBehaviour
     void Update()
     {
         transform.Translate(Vector3.left * Time.deltaTime * moveSpeed);
-        left0 = (Vector2)(transform.TransformDirection(Vector2.right) * 1000);
+        left0 = transform.TransformDirection(Vector2.right) * 1000;
         if (!shot)
         {
-            RaycastHit2D[] hits = Physics2D.RaycastAll((Vector2)gameObject.GetComponentInParent<Transform>().position, left0);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(gameObject.GetComponentInParent<Transform>().position, left0);
             if (hits != null)
             {
                 for (int x = hits.Length - 1; x >= 0; x--)

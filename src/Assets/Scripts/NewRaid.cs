@@ -484,7 +484,7 @@ public class NewRaid : MonoBehaviour
 		raidtiles = GameObject.FindGameObjectsWithTag("Raidtile");
 		for (int i = 0; i < raidtiles.Length; i++)
 		{
-			Object.Destroy(raidtiles[i]);
+			Destroy(raidtiles[i]);
 		}
 		content.GetComponent<RectTransform>().offsetMin = new Vector2(0f, 0f);
 	}
@@ -504,7 +504,7 @@ public class NewRaid : MonoBehaviour
 		heads = sql.MassQuery("SELECT Skin from Raidpeople", 100);
 		for (int i = 0; i < names.Length && names[i] != null; i++)
 		{
-			tempraidtile = Object.Instantiate(raidtile, raidtile.transform.position, raidtile.transform.rotation);
+			tempraidtile = Instantiate(raidtile, raidtile.transform.position, raidtile.transform.rotation);
 			tempraidtile.GetComponent<SurvsMenu>().survname.text = names[i];
 			tempraidtile.GetComponent<SurvsMenu>().gunlvl.text = lvls[i];
 			tempraidtile.GetComponent<SurvsMenu>().gun.text = guns[i];
@@ -865,37 +865,37 @@ public class NewRaid : MonoBehaviour
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 19);
-			tempmebel = Object.Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2180, 2230), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2180, 2230), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
 		}
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 19);
-			tempmebel = Object.Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2240, 2290), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2240, 2290), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
 		}
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 19);
-			tempmebel = Object.Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2300, 2340), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2300, 2340), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
 		}
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 19);
-			tempmebel = Object.Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2350, 2390), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeldown[mebelid], new Vector3(Random.Range(2350, 2390), mebeldown[mebelid].transform.position.y, mebeldown[mebelid].transform.position.z), mebeldown[mebelid].transform.rotation);
 		}
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 7);
-			tempmebel = Object.Instantiate(mebeltop[mebelid], new Vector3(Random.Range(2230, 2240), mebeltop[mebelid].transform.position.y, mebeltop[mebelid].transform.position.z), mebeltop[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeltop[mebelid], new Vector3(Random.Range(2230, 2240), mebeltop[mebelid].transform.position.y, mebeltop[mebelid].transform.position.z), mebeltop[mebelid].transform.rotation);
 		}
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 7);
-			tempmebel = Object.Instantiate(mebeltop[mebelid], new Vector3(Random.Range(2290, 2300), mebeltop[mebelid].transform.position.y, mebeltop[mebelid].transform.position.z), mebeltop[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeltop[mebelid], new Vector3(Random.Range(2290, 2300), mebeltop[mebelid].transform.position.y, mebeltop[mebelid].transform.position.z), mebeltop[mebelid].transform.rotation);
 		}
 		if (Random.Range(0, 2) == 1)
 		{
 			mebelid = Random.Range(0, 7);
-			tempmebel = Object.Instantiate(mebeltop[mebelid], new Vector3(Random.Range(2340, 2350), mebeltop[mebelid].transform.position.y, mebeltop[mebelid].transform.position.z), mebeltop[mebelid].transform.rotation);
+			tempmebel = Instantiate(mebeltop[mebelid], new Vector3(Random.Range(2340, 2350), mebeltop[mebelid].transform.position.y, mebeltop[mebelid].transform.position.z), mebeltop[mebelid].transform.rotation);
 		}
 	}
 
@@ -904,22 +904,22 @@ public class NewRaid : MonoBehaviour
 		GameObject[] array = GameObject.FindGameObjectsWithTag("Mebel");
 		for (int i = 0; i < array.Length; i++)
 		{
-			Object.Destroy(array[i]);
+			Destroy(array[i]);
 		}
 		GameObject[] array2 = GameObject.FindGameObjectsWithTag("Surv");
 		for (int i = 0; i < array2.Length; i++)
 		{
-			Object.Destroy(array2[i]);
+			Destroy(array2[i]);
 		}
 		GameObject[] array3 = GameObject.FindGameObjectsWithTag("Enemy");
 		for (int i = 0; i < array3.Length; i++)
 		{
-			Object.Destroy(array3[i]);
+			Destroy(array3[i]);
 		}
 		GameObject[] array4 = GameObject.FindGameObjectsWithTag("Blood");
 		for (int i = 0; i < array4.Length; i++)
 		{
-			Object.Destroy(array4[i]);
+			Destroy(array4[i]);
 		}
 	}
 
@@ -1020,13 +1020,13 @@ public class NewRaid : MonoBehaviour
 			switch (Random.Range(1, 4))
 			{
 			case 1:
-				Object.Instantiate(Surv, new Vector3(Random.Range(2345, 2380), Random.Range(152, 150), 3f), Surv.transform.rotation);
+				Instantiate(Surv, new Vector3(Random.Range(2345, 2380), Random.Range(152, 150), 3f), Surv.transform.rotation);
 				break;
 			case 2:
-				Object.Instantiate(Surv, new Vector3(Random.Range(2345, 2380), Random.Range(149, 147), 2.8f), Surv.transform.rotation);
+				Instantiate(Surv, new Vector3(Random.Range(2345, 2380), Random.Range(149, 147), 2.8f), Surv.transform.rotation);
 				break;
 			case 3:
-				Object.Instantiate(Surv, new Vector3(Random.Range(2345, 2380), Random.Range(147.5f, 145f), 2.6f), Surv.transform.rotation);
+				Instantiate(Surv, new Vector3(Random.Range(2345, 2380), Random.Range(147.5f, 145f), 2.6f), Surv.transform.rotation);
 				break;
 			}
 		}
@@ -1037,7 +1037,7 @@ public class NewRaid : MonoBehaviour
 		GameObject[] array = GameObject.FindGameObjectsWithTag("Surv");
 		for (int i = 0; i < array.Length; i++)
 		{
-			Object.Destroy(array[i]);
+			Destroy(array[i]);
 		}
 		LoadPeople();
 	}
@@ -1065,7 +1065,7 @@ public class NewRaid : MonoBehaviour
 				break;
 			}
 			zombie.GetComponent<RaidMove>().zhealth = zhealth;
-			Object.Instantiate(zombie, SpawnPoint, Quaternion.identity);
+			Instantiate(zombie, SpawnPoint, Quaternion.identity);
 		}
 	}
 

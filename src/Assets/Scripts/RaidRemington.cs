@@ -51,7 +51,7 @@ public class RaidRemington : MonoBehaviour {
                         if (!ShotSound.isPlaying) {
                             ShotSound.Play();
                         }
-                        GameObject effect = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-2.01f, 2.01f)));
+                        GameObject effect = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0f, 0f, Random.Range(-2.01f, 2.01f)));
                         effect.GetComponent<MoveTrail>().damage = damage;
                         gameObject.GetComponent<Animation>()["RemingtonShooting"].enabled = true;
                         gameObject.GetComponent<Animation>().Play("RemingtonShooting");

@@ -192,7 +192,7 @@ public class RaidMenu : MonoBehaviour {
 			if (names [a] == null) {
 				break;
 			}
-			tempraiditem2 = (GameObject)Instantiate (raiditem2, raiditem2.transform.position, raiditem2.transform.rotation);
+			tempraiditem2 = Instantiate (raiditem2, raiditem2.transform.position, raiditem2.transform.rotation);
 			tempraiditem2.GetComponent<Raiditem2> ().gunname.text = guns[a];
 			tempraiditem2.GetComponent<Raiditem2> ().gunlvl.text = lvls[a];
 			tempraiditem2.GetComponent<Raiditem2> ().gunowner.text = names[a];
@@ -262,7 +262,7 @@ public class RaidMenu : MonoBehaviour {
 			if (names [a] == null) {
 				break;
 			}
-			tempraiditem1 = (GameObject)Instantiate (raiditem1, raiditem1.transform.position, raiditem1.transform.rotation);
+			tempraiditem1 = Instantiate (raiditem1, raiditem1.transform.position, raiditem1.transform.rotation);
 			tempraiditem1.GetComponent<Raiditem1> ().gunname.text = guns[a];
 			tempraiditem1.GetComponent<Raiditem1> ().gunlvl.text = lvls[a];
 			tempraiditem1.GetComponent<Raiditem1> ().gunowner.text = names[a];

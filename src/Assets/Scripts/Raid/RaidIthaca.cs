@@ -67,28 +67,28 @@ public class RaidIthaca : MonoBehaviour {
                         ShotSound.Play();
                     }
 
-                    GameObject clone = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                    GameObject clone = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                     clone.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone2 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone2 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone2.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone3 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone3 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone3.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone4 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone4 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone4.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone5 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone5 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone5.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone6 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone6 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone6.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone7 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone7 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone7.GetComponent<MoveTrail>().damage = damage;
 
-                        GameObject clone8 = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
+                        GameObject clone8 = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-5.01f, 5.01f)));
                         clone8.GetComponent<MoveTrail>().damage = damage;
 
                     gameObject.GetComponent<Animation>()["IthacaShooting"].enabled = true;

@@ -69,7 +69,7 @@ public class RaidM21 : MonoBehaviour {
                         ShotSound.Play();
                     }
 
-                    GameObject clone = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0,0,Random.Range(-2.01f, 2.01f)));
+                    GameObject clone = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0,0,Random.Range(-2.01f, 2.01f)));
                     clone.GetComponent<MoveTrail>().damage = damage;
                     gameObject.GetComponent<Animation>()["M21Shooting"].enabled = true;
                     gameObject.GetComponent<Animation>().Play("M21Shooting");

@@ -66,7 +66,7 @@ public class RaidMP5 : MonoBehaviour {
                         ShotSound.Play();
                     }
 
-                    GameObject clone = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0,0,Random.Range(-2.01f, 2.01f)));
+                    GameObject clone = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0,0,Random.Range(-2.01f, 2.01f)));
                     clone.GetComponent<MoveTrail>().damage = damage;
                     gameObject.GetComponent<Animation>()["MP5Shooting"].enabled = true;
                     gameObject.GetComponent<Animation>().Play("MP5Shooting");

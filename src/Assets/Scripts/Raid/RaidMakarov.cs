@@ -69,7 +69,7 @@ public class RaidMakarov : MonoBehaviour {
                         ShotSound.Play();
                     }
 
-                    GameObject clone = (GameObject)Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0,0,Random.Range(-2.01f, 2.01f)));
+                    GameObject clone = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0,0,Random.Range(-2.01f, 2.01f)));
                     clone.GetComponent<MoveTrail>().damage = damage;
                     gameObject.GetComponent<Animation>()["MakarovShooting"].enabled = true;
                     gameObject.GetComponent<Animation>().Play("MakarovShooting");

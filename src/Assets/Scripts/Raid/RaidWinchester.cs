@@ -45,35 +45,35 @@ public class RaidWinchester : MonoBehaviour {
 						if (!ShotSound.isPlaying) {
 							ShotSound.Play ();
 						}
-						GameObject TrailObject1 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject1 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject1.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject2 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject2 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject2.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject3 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject3 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject3.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject4 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject4 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject4.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject5 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject5 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject5.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject6 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject6 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject6.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject7 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject7 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject7.GetComponent<MoveTrail> ().damage = damage;
-						GameObject TrailObject8 = (GameObject)Instantiate (BulletTrailPrefab,
+						GameObject TrailObject8 = Instantiate (BulletTrailPrefab,
 							firePoint.position,
 							Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f)));
 						TrailObject8.GetComponent<MoveTrail> ().damage = damage;
