@@ -50,8 +50,8 @@ public class Glock : MonoBehaviour
                         {
                             ShotSound.Play();
                         }
-                        var fireToward = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
-                        fireToward.GetComponent<MoveTrail>().damage = damage;
+                        var newbullet = Instantiate(BulletTrailPrefab, firePoint.position, Quaternion.Euler(0, 0, Random.Range(-2.01f, 2.01f)));
+                        newbullet.GetComponent<MoveTrail>().damage = damage;
                         gameObject.GetComponent<Animation>()["GlockShooting"].enabled = true;
                         gameObject.GetComponent<Animation>().Play("GlockShooting");                      
                         if (clip != 1)

@@ -39,8 +39,8 @@ public class BattleMP5 : MonoBehaviour {
 				ShotSound.Play();
 			}
 
-				GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
-					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
+				GameObject BulletTrail = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
+					BulletTrail.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["MP5Shooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("MP5Shooting");
 						if (clip != 1) {

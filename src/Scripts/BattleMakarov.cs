@@ -42,8 +42,8 @@ public class  BattleMakarov: MonoBehaviour {
 				ShotSound.Play();
 			}
 
-					GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) )); //ракурс
-					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) )); //ракурс
+					BulletTrail.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["MakarovShooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("MakarovShooting");
 						if (clip != 1) {

@@ -44,22 +44,22 @@ public class BattleMossberg : MonoBehaviour {
 				ShotSound.Play();
 			}
 
-					GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab2 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab2.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab3 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab3.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab4 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab4.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab5 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab5.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab6 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab6.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab7 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab7.GetComponent<MoveTrail>().damage = damage;
-					GameObject BulletTrailPrefab8 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
-					BulletTrailPrefab8.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail1.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail2 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail2.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail3 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail3.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail4 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail4.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail5 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail5.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail6 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail6.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail7 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail7.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail8 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-5.01f, 5.01f) ));
+					BulletTrail8.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["MossbergShooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("MossbergShooting");
 						if (clip != 1) {

@@ -44,8 +44,8 @@ public class BattleRemington : MonoBehaviour {
 				ShotSound.Play();
 			}
 
-					GameObject BulletTrailPrefab1 = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
-					BulletTrailPrefab1.GetComponent<MoveTrail>().damage = damage;
+					GameObject BulletTrail = Instantiate (BulletTrailPrefab, firePoint.position, Quaternion.Euler (0, 0, Random.Range(-2.01f, 2.01f) ));
+					BulletTrail.GetComponent<MoveTrail>().damage = damage;
 					gameObject.GetComponent<Animation>()["RemingtonShooting"].enabled = true;
 						gameObject.GetComponent<Animation>().Play("RemingtonShooting");
 						if (clip != 1) {

@@ -7,18 +7,17 @@ public class EnemyMoveTrail : MonoBehaviour
     public int damage;
     private bool shot;
 
-    Vector2 left0;
-    Vector2 left1;
+    Vector2 rayDirection;
 
     void Update()
     {
         transform.Translate(Vector3.right * Time.deltaTime * moveSpeed);
 
-        left0 = transform.TransformDirection(Vector2.left) * 1000;
+        rayDirection = transform.TransformDirection(Vector2.left) * 1000;
 
 		if (!shot)
 		{
-	        RaycastHit2D[] hit = Physics2D.RaycastAll(gameObject.GetComponentInParent<Transform>().position, left0);
+	        RaycastHit2D[] hit = Physics2D.RaycastAll(gameObject.GetComponentInParent<Transform>().position, rayDirection);
 	        if (hit != null)
 	        {
 	            for (int i = hit.Length - 1; i >= 0; i--)

@@ -227,10 +227,10 @@ public class DataLoad : MonoBehaviour
         metal.text = temp[5];
         med.text = temp[6];
 
-        string temp_b = sql.Request("Buildings", "SingleBed");
+        string beds = sql.Request("Buildings", "SingleBed");
         temp2 = null;
         temp2 = sql.Query("SELECT COUNT(*) FROM People", 1);
-        brains.text = (int.Parse(temp2[0]) + 1) + "/" + (int.Parse(temp_b) + 3).ToString();
+        brains.text = (int.Parse(temp2[0]) + 1) + "/" + (int.Parse(beds) + 3).ToString();
     }
 
     public void WriteRes()
@@ -346,10 +346,10 @@ public class DataLoad : MonoBehaviour
 
     public void ReloadPeople()
     {
-        GameObject[] temp = GameObject.FindGameObjectsWithTag("Surv");
-        for (int i = 0; i < temp.Length; i++)
+        GameObject[] survs = GameObject.FindGameObjectsWithTag("Surv");
+        for (int i = 0; i < survs.Length; i++)
         {
-            Destroy(temp[i]);
+            Destroy(survs[i]);
         }
         LoadPeople();
     }
@@ -411,23 +411,23 @@ public class DataLoad : MonoBehaviour
 
     public void ReloadPlayer()
     {
-        GameObject[] temp = GameObject.FindGameObjectsWithTag("Player");
-        for (int i = 0; i < temp.Length; i++)
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        for (int i = 0; i < players.Length; i++)
         {
-            Destroy(temp[i]);
+            Destroy(players[i]);
         }
         LoadPlayer();
     }
 
     public bool BrainsCount()
     {
-        string temp_b = sql.Request("Buildings", "SingleBed");
+        string beds = sql.Request("Buildings", "SingleBed");
         temp2 = null;
         temp2 = sql.Query("SELECT COUNT(*) FROM People", 1);
-        brains.text = (int.Parse(temp2[0]) + 1) + "/" + (int.Parse(temp_b) + 3).ToString();
-        int rp = int.Parse(sql.Query("SELECT COUNT(*) FROM Raidpeople", 1)[0]);
+        brains.text = (int.Parse(temp2[0]) + 1) + "/" + (int.Parse(beds) + 3).ToString();
+        int raidpeople = int.Parse(sql.Query("SELECT COUNT(*) FROM Raidpeople", 1)[0]);
 
-        if ((int.Parse(temp_b) + 2) - (int.Parse(temp2[0])+rp) > 0)
+        if ((int.Parse(beds) + 2) - (int.Parse(temp2[0])+raidpeople) > 0)
         {
             return true;
         }

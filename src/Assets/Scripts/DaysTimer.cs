@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class DaysTimer : MonoBehaviour {
 
 		GameObject[] enemies;
-		GameObject dead;
+		GameObject deadmenu;
 		int amount;
 
 		public GameObject deadcanvas;
@@ -136,8 +136,8 @@ public class DaysTimer : MonoBehaviour {
 						if (UnityEngine.Random.Range (0, 2) == 1) {
 							peoplecount = peoplecount - 1;
 							string[] tempsurv = sql.Query ("SELECT * from People Limit 1 OFFSET " + (peoplecount - 1).ToString (),4);
-							dead=Instantiate(deadcanvas,deadcanvas.transform.position,deadcanvas.transform.rotation);
-							dead.GetComponent<DeadMenu>().SurvDead(tempsurv[0],tempsurv[3],langdata[59],langdata[58]);
+							deadmenu=Instantiate(deadcanvas,deadcanvas.transform.position,deadcanvas.transform.rotation);
+							deadmenu.GetComponent<DeadMenu>().SurvDead(tempsurv[0],tempsurv[3],langdata[59],langdata[58]);
 							sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(tempsurv [0]) + "'");
 							sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(tempsurv[0])+"'");
 							GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead = GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead + 1;
@@ -157,8 +157,8 @@ public class DaysTimer : MonoBehaviour {
 						if (UnityEngine.Random.Range (0, 2) == 1) {
 							peoplecount = peoplecount - 1;
 							string[] tempsurv = sql.Query ("SELECT * from People Limit 1 OFFSET " + (peoplecount - 1).ToString (),4);
-							dead=Instantiate(deadcanvas,deadcanvas.transform.position,deadcanvas.transform.rotation);
-							dead.GetComponent<DeadMenu>().SurvDead(tempsurv[0],tempsurv[3],langdata[60],langdata[58]);
+							deadmenu=Instantiate(deadcanvas,deadcanvas.transform.position,deadcanvas.transform.rotation);
+							deadmenu.GetComponent<DeadMenu>().SurvDead(tempsurv[0],tempsurv[3],langdata[60],langdata[58]);
 							sql.NonQuery ("DELETE from People WHERE Name='" + EscapeSql(tempsurv [0]) + "'");
 							sql.NonQuery("UPDATE Guns set Owner = '0' where Owner = '"+EscapeSql(tempsurv[0])+"'");
 							GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead = GameObject.Find ("Main Camera").GetComponent<DataLoad> ().dead + 1;

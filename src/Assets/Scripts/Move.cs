@@ -66,8 +66,7 @@ public class Move : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject raidAlarm = GameObject.Find("Track");
-        track = raidAlarm.GetComponent<Transform>();
+        track = GameObject.Find("Track").GetComponent<Transform>();
 
         GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("ZombieVoices/zombie" + Random.Range(1, 13));
         GetComponent<AudioSource>().Play();

@@ -8,16 +8,16 @@ public class MoveTrail : MonoBehaviour
 
     bool shot;
 
-    Vector2 left0;
+    Vector2 rayDirection;
 
     // Update is called once per frame
     void Update()
     {
         transform.Translate(Vector3.left * Time.deltaTime * moveSpeed);
-        left0 = transform.TransformDirection(Vector2.right) * 1000;
+        rayDirection = transform.TransformDirection(Vector2.right) * 1000;
         if (!shot)
         {
-            RaycastHit2D[] hits = Physics2D.RaycastAll(gameObject.GetComponentInParent<Transform>().position, left0);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(gameObject.GetComponentInParent<Transform>().position, rayDirection);
             if (hits != null)
             {
                 for (int x = hits.Length - 1; x >= 0; x--)

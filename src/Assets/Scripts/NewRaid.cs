@@ -901,25 +901,25 @@ public class NewRaid : MonoBehaviour
 
 	public void ClearRoom()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Mebel");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] mebel = GameObject.FindGameObjectsWithTag("Mebel");
+		for (int i = 0; i < mebel.Length; i++)
 		{
-			Destroy(array[i]);
+			Destroy(mebel[i]);
 		}
-		GameObject[] array2 = GameObject.FindGameObjectsWithTag("Surv");
-		for (int i = 0; i < array2.Length; i++)
+		GameObject[] survs = GameObject.FindGameObjectsWithTag("Surv");
+		for (int i = 0; i < survs.Length; i++)
 		{
-			Destroy(array2[i]);
+			Destroy(survs[i]);
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("Enemy");
-		for (int i = 0; i < array3.Length; i++)
+		GameObject[] zombies = GameObject.FindGameObjectsWithTag("Enemy");
+		for (int i = 0; i < zombies.Length; i++)
 		{
-			Destroy(array3[i]);
+			Destroy(zombies[i]);
 		}
-		GameObject[] array4 = GameObject.FindGameObjectsWithTag("Blood");
-		for (int i = 0; i < array4.Length; i++)
+		GameObject[] blood = GameObject.FindGameObjectsWithTag("Blood");
+		for (int i = 0; i < blood.Length; i++)
 		{
-			Destroy(array4[i]);
+			Destroy(blood[i]);
 		}
 	}
 
@@ -1034,10 +1034,10 @@ public class NewRaid : MonoBehaviour
 
 	public void ReloadPeople()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Surv");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] survs = GameObject.FindGameObjectsWithTag("Surv");
+		for (int i = 0; i < survs.Length; i++)
 		{
-			Destroy(array[i]);
+			Destroy(survs[i]);
 		}
 		LoadPeople();
 	}

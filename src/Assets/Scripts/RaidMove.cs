@@ -21,14 +21,13 @@ public class RaidMove : MonoBehaviour {
 	private float timetoattack;
 
 	void Start () {
-		GameObject t = GameObject.Find("TrackPoint");
-		track = t.GetComponent<Transform>();
+		track = GameObject.Find("TrackPoint").GetComponent<Transform>();
 		GetComponent<AudioSource> ().clip = Resources.Load<AudioClip> ("ZombieVoices/zombie" + UnityEngine.Random.Range (1, 13));
 		GetComponent<AudioSource> ().Play ();
 	}
 
 	void Update () {
-		float ft = MoveSpeed * Time.deltaTime;
+		float step = MoveSpeed * Time.deltaTime;
 		if (Surv != null & dead == false & attack == true & Time.time > timetoattack) {
 			gameObject.GetComponent<Animation> ().Stop ();
 			gameObject.GetComponent<Animation> ()["ZombieAttack"].enabled = true;
@@ -52,7 +51,7 @@ public class RaidMove : MonoBehaviour {
 			gameObject.GetComponent<Animation> ().Play ("ZombieWalk" + randwalk);
 		}
 		if (attack == false) {
-			transform.position = Vector3.MoveTowards (transform.position, new Vector3 (track.position.x, transform.position.y, transform.position.z), ft);
+			transform.position = Vector3.MoveTowards (transform.position, new Vector3 (track.position.x, transform.position.y, transform.position.z), step);
 		}
 		if (zhealth <= 0 & dead == false) {
 			dead = true;

@@ -88,8 +88,7 @@ public class Timer : MonoBehaviour
         else if (building == "Bullets50")
         {
             Text bullets = GameObject.Find("BulletsCount").GetComponent<Text>();
-            int temp = int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) + 50;
-            bullets.text = temp.ToString();
+            bullets.text = (int.Parse(GameObject.Find("BulletsCount").GetComponent<Text>().text) + 50).ToString();
             GameObject.Find("Main Camera").GetComponent<DataLoad>().WriteRes();
         }
         else if (building == "Bullets100")

@@ -325,8 +325,8 @@ public class RaidMenu : MonoBehaviour {
 							string numberofBeds = sql.Request ("Buildings", "SingleBed");
 							temp2 = null;
 							temp2 = sql.Query ("SELECT COUNT(*) FROM People", 1);
-							int numberofOccupBeds = int.Parse(numberofBeds) + 2 - (int.Parse (temp2 [0]) + int.Parse (sql.Query ("SELECT COUNT(*) FROM Raidpeople", 1) [0]));
-							bytesToEncode = Encoding.UTF8.GetBytes (numberofOccupBeds.ToString());
+							int numberofFreeBeds = int.Parse(numberofBeds) + 2 - (int.Parse (temp2 [0]) + int.Parse (sql.Query ("SELECT COUNT(*) FROM Raidpeople", 1) [0]));
+							bytesToEncode = Encoding.UTF8.GetBytes (numberofFreeBeds.ToString());
 							PlayerPrefs.SetString ("beds", Convert.ToBase64String (bytesToEncode)); 
 							SceneManager.LoadScene (4);
 						} else {
